@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+
+namespace QuariZo.Shared.Services.CAConnection.Answers.DORTELORRenewalAnswer
+{
+    /// <summary>
+    /// Renewal answer payload, holding the request ID that the CA assigned.
+    /// </summary>
+    public class RenewCertResp
+    {
+        [XmlElement(ElementName = "ReqID")]
+        public RequestID? ReqID { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Threading.Tasks;
+
+namespace QuariZo.Shared.Services.CAConnection
+{
+    /// <summary>
+    /// Disposable, so callers should release it when they have finished.
+    /// </summary>
+    public interface ICAClient : IDisposable
+    {
+        /// <summary>
+        /// Posts the content to the given url and deserializes the response into T.
+        /// </summary>
+        Task<T> PostCARequestAsync<T>(string url, string content);
+
+
+        /// <summary>
+        /// publicCert switches the call to public certificate renewal.
+        /// </summary>
+        Task<string> PostRenewalRequestAsync(string content, bool publicCert = false);
+    }
+}
