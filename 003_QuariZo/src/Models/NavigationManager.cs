@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using DORTELOR.NET.Extensions;
+using ICA.NET.Extensions;
 using QuariZo.Shared.Models.Navigation;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;

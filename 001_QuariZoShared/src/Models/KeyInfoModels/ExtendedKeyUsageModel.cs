@@ -1,5 +1,5 @@
 using QuariZo.Shared.Models.Configuration;
-using DORTELOR.NET.MVVM;
+using ICA.NET.MVVM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

@@ -1,6 +1,6 @@
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Utils;
-using DORTELOR.NET.ICAPKI2.Enums;
+using ICA.NET.ICAPKI2.Enums;
 using Newtonsoft.Json;
 
 namespace QuariZo.Shared.Models.KeyInfoModels

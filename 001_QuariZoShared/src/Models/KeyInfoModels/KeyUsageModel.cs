@@ -1,6 +1,6 @@
 using QuariZo.Shared.Models.Configuration;
-using DORTELOR.NET.ICAPKI2.Enums;
-using DORTELOR.NET.MVVM;
+using ICA.NET.ICAPKI2.Enums;
+using ICA.NET.MVVM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

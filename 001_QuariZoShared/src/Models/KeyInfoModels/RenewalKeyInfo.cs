@@ -1,4 +1,4 @@
-using DORTELOR.NET.ICAPKI2.Enums;
+using ICA.NET.ICAPKI2.Enums;
 
 namespace QuariZo.Shared.Models.KeyInfoModels
 {

@@ -1,5 +1,5 @@
 using QuariZo.Shared.Models.Configuration;
-using DORTELOR.NET.ICAPKI2.Enums;
+using ICA.NET.ICAPKI2.Enums;
 
 namespace QuariZo.Shared.Models.KeyInfoModels
 {

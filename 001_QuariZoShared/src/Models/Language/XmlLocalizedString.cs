@@ -1,6 +1,6 @@
 using QuariZo.ResxProvider;
 using QuariZo.Shared.Models.Configuration;
-using DORTELOR.NET.MVVM;
+using ICA.NET.MVVM;
 using Newtonsoft.Json;
 
 namespace QuariZo.Shared.Models.Language

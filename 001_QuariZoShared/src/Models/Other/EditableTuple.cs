@@ -1,4 +1,4 @@
-using DORTELOR.NET.MVVM;
+using ICA.NET.MVVM;
 
 namespace QuariZo.Shared.Models.Other
 {

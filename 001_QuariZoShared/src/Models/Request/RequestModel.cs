@@ -1,8 +1,8 @@
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Models.KeyInfoModels;
 using QuariZo.Shared.Services.CAConnection.Requests.TalnevoRequest;
-using DORTELOR.CertificateProfiles.Definitions.X509Names;
-using DORTELOR.NET.ICAPKI2.Models;
+using ICA.CertificateProfiles.Definitions.X509Names;
+using ICA.NET.ICAPKI2.Models;
 
 namespace QuariZo.Shared.Models.Request
 {
@@ -43,8 +43,8 @@ namespace QuariZo.Shared.Models.Request
         /// The type is fully qualified because a KeyUsageModel and an ExtendedKeyUsageModel also
         /// exist in the imported KeyInfoModels namespace.
         /// </summary>
-        public DORTELOR.NET.ICAPKI2.Models.KeyUsageModel DortelorPkiKU { get; set; }
-        public DORTELOR.NET.ICAPKI2.Models.ExtendedKeyUsageModel DortelorPkiEKU { get; set; }
+        public ICA.NET.ICAPKI2.Models.KeyUsageModel IcaPkiKU { get; set; }
+        public ICA.NET.ICAPKI2.Models.ExtendedKeyUsageModel IcaPkiEKU { get; set; }
         public string CertChallengePwd { get; set; }
         public User XmlReqUserData { get; set; }
         public bool? IsIkMpsv { get; set; }

@@ -18,12 +18,12 @@ namespace QuariZo.Shared.Services.Other {
         /// </summary>
         public ArgumentsModel ParseArguments(string[] args) {
             var parsed = new ArgumentsModel();
-            // An empty array returns the defaults unchanged.
-            if(args != null && args.Length == 0) {
+            // A null or empty array returns the defaults unchanged.
+            if(args == null || args.Length == 0) {
                 return parsed;
             }
 
-            foreach(var arg in args!) {
+            foreach(var arg in args) {
                 _log.LogDebug("Parsign arg - {0}", arg);
 
                 var splited = arg.Split('=');
@@ -34,6 +34,12 @@ namespace QuariZo.Shared.Services.Other {
                         }
                         else if(splited[0] == "DefaultConfigPath") {
                             parsed.DefaultConfigPath = splited[1];
+                        }
+                        else if(splited[0] == "Environment") {
+                            parsed.Environment = Enum.Parse<AppEnvironment>(splited[1], true);
+                        }
+                        else if(splited[0] == "Language") {
+                            parsed.Language = Enum.Parse<AppLanguage>(splited[1], true);
                         }
                     }
                     catch(Exception ex) {
@@ -79,8 +85,9 @@ namespace QuariZo.Shared.Services.Other {
                 return Array.IndexOf(args, flag) != -1;
             }
 
-            // Matching is case-insensitive. A missing or unknown value falls back to Production.
-            var env = Enum.TryParse<AppEnvironment>(findArg("--environment"), true, out var parsedEnv) ? parsedEnv : AppEnvironment.Production;
+            // Matching is case-insensitive. A missing or unknown value falls back to Prod.
+            var env = Enum.TryParse<AppEnvironment>(findArg("--environment"), true, out var parsedEnv) ? parsedEnv : AppEnvironment.Prod;
+            AppLanguage? language = Enum.TryParse<AppLanguage>(findArg(NamedArguments.LANGUAGE), true, out var parsedLang) ? parsedLang : null;
 
             if(Array.IndexOf(args, "--renewal") != -1) {
                 var reader = findArg("--renewal-reader");
@@ -93,12 +100,12 @@ namespace QuariZo.Shared.Services.Other {
 
                 // The request file is required. A reader is also required: OrThrow below throws
                 // ArgumentNullException naming "reader".
-                if(fileName.IsNullOrEmpty()) {
+                if(string.IsNullOrEmpty(fileName)) {
                     throw new InvalidOperationException("Request file is not specified.");
                 }
 
                 // A serial number is required only when the operator flag is present.
-                if(hasOperator && operatorSN.IsNullOrEmpty()) {
+                if(hasOperator && string.IsNullOrEmpty(operatorSN)) {
                     throw new InvalidOperationException("Operator certificate serial number is not specified but '--renewal-operator' flag is present!");
                 }
 
@@ -119,6 +126,7 @@ namespace QuariZo.Shared.Services.Other {
                     changeCard,
                     ignoredReader) {
                     Environment = env,
+                    Language = language,
                     CardRestrictionsFile = cardRestircitionsFile,
                     RestricedCardPrefixes = CardRestricitions ?? Array.Empty<string>()
                 };

@@ -1,4 +1,6 @@
 using QuariZo.Shared.Models.Configuration;
+using QuariZo.Shared.Utils.JsonConverters;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +14,9 @@ namespace QuariZo.Shared.Services.Other
 	{
 		public const string ENVIRONMENT = "--environment";
 		public AppEnvironment Environment { get; init; }
+
+		public const string LANGUAGE = "--language";
+		public AppLanguage? Language { get; init; }
 
 		public const string USE_NAMED_ARGS = "--use-named-args";
 
@@ -38,7 +43,7 @@ namespace QuariZo.Shared.Services.Other
 				get
 				{
 					// Null or empty raw text yields an empty list.
-					if (ReaderNamesToIgnoreRaw.IsNullOrEmpty())
+					if (string.IsNullOrEmpty(ReaderNamesToIgnoreRaw))
 					{
 						return Array.Empty<string>();
 					}
@@ -57,6 +62,7 @@ namespace QuariZo.Shared.Services.Other
 			}
 
 			public const string REQUEST_FILE = "--renewal-request-file";
+			[JsonConverter(typeof(FileInfoStringConverter))]
 			public FileInfo RequestFile { get; init; }
 
 			public const string RENEWING_OPERATOR_CERTIFICATE = "--renewal-operator";

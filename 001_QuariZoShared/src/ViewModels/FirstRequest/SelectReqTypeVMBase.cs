@@ -1,4 +1,4 @@
-using DORTELOR.NET.MVVM;
+using ICA.NET.MVVM;
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Models.Navigation;
 using QuariZo.Shared.Models.Request;

@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using DORTELOR.NET.MVVM;
+using ICA.NET.MVVM;
 using QuariZo.Shared.Models.Request;
 
 namespace QuariZo.Shared.ViewModels.FirstRequest.SummaryReqInfo;
