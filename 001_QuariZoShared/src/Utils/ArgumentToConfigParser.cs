@@ -1,6 +1,5 @@
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Models.KeyInfoModels;
-using QuariZo.Shared.Models.OperationSettings;
 using QuariZo.Shared.Models.Request;
 using QuariZo.Shared.Models.UserData;
 using Microsoft.Extensions.Logging;
@@ -376,7 +375,7 @@ namespace QuariZo.Shared.Utils
                     return;
                 case "expert":
                     // Only "1" selects expert mode; any other value selects basic.
-                    config.KeyInfoSettings.SetKeyInfoMode = value == "1" ? SetKeyInfoModes.Expert : SetKeyInfoModes.Basic;
+                    config.KeyInfoSettings.SetKeyInfoMode = value == "1" ? SetKeyInfoModes.Expert : SetKeyInfoModes.Classic;
                     return;
 
                 default:

@@ -3,6 +3,7 @@ using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Models.Configuration.Restrictions;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
+using Certificate = QuariZo.Shared.Models.Configuration.Restrictions.Certificate;
 
 namespace QuariZo.Shared.Utils {
     public static class Helpers {
@@ -17,7 +18,7 @@ namespace QuariZo.Shared.Utils {
         /// first policy OID. The restriction order in configuration therefore decides which entry
         /// wins.
         /// </summary>
-        public static Certificate? GetCertificateRestrictions(NCConfigManager configManager, ILogger logger, CertificateModel cert) {
+        public static Certificate? GetCertificateRestrictions(this NCConfigManager configManager, ILogger logger, CertificateModel cert) {
             if (configManager.Config.CertificateRestrictions.Count == 0) {
                 logger.LogInformation("No CertificateRestrictions in configuration");
                 return null;

@@ -25,7 +25,7 @@ namespace QuariZo.Shared.Utils
             // A provider counts as "on card" whenever its name is absent from SoftwareProviders,
             // so a null or unknown provider name is treated as a card.
             bool isKeyOnCard = !KeyAlgorithmsUtils.SoftwareProviders.Any(x => x == selectedProvider);
-            if (keyAlgName == "RSA" && reqModel.ReqFamily == RequestFamilies.QualifiedLegal)
+            if (keyAlgName == "RSA" && reqModel.ReqFamily == RequestFamilies.Qualified)
             {
                 if (keyUsages.Any(x => x.KeyUsage == ICA.NET.ICAPKI2.Enums.KeyUsage.KeyEncipherment && x.IsUsed == true))
                 {
@@ -61,7 +61,7 @@ namespace QuariZo.Shared.Utils
                     }
                 }
             }
-            else if (keyAlgName == "ECC" && reqModel.ReqFamily == RequestFamilies.QualifiedLegal)
+            else if (keyAlgName == "ECC" && reqModel.ReqFamily == RequestFamilies.Qualified)
             {
                 if (keyUsages.Any(x => x.KeyUsage == ICA.NET.ICAPKI2.Enums.KeyUsage.KeyAgreement && x.IsUsed == true))
                 {

@@ -1,5 +1,4 @@
 using QuariZo.Shared.Services.Localization;
-using QuariZo.Shared.Validators;
 using System.Globalization;
 using System.Text.RegularExpressions;
 

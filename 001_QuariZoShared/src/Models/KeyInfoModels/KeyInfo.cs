@@ -78,6 +78,12 @@ namespace QuariZo.Shared.Models.KeyInfoModels
         public SignatureAlgorithmOid SignatureAlgorithm { get; set; }
         public Padding? Padding { get; set; }
         public bool? SecureStoreCardInfo { get; set; }
+
+        /// <summary>
+        /// True adds the consent to verification in ISZR, with its text, to the request.
+        /// </summary>
+        public bool? AddICAConsentVerifyISZR { get; set; }
+        public string? ICAConsentVerifyISZRValue { get; set; }
         public bool? EopCardInfo { get; set; }
         public string EccCurveAlgorithmOid { get; set; }
         public int? RsaKeyLength { get; set; }

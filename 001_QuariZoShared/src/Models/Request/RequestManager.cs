@@ -1,5 +1,4 @@
 using QuariZo.Shared.Models.Configuration;
-using QuariZo.Shared.Models.Exceptions;
 using QuariZo.Shared.Models.KeyInfoModels;
 using QuariZo.Shared.Models.Navigation;
 using QuariZo.Shared.Models.UserData;

@@ -5,12 +5,14 @@ using QuariZo.Shared.Exceptions;
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Services.CAConnection.Answers;
 using QuariZo.Shared.Services.CAConnection.Answers.EmailCheck;
+using QuariZo.Shared.Services.CAConnection.Answers.EmailCheckCreate;
 using QuariZo.Shared.Services.CAConnection.Requests.CARequests;
 using QuariZo.Shared.Services.CAConnection.Requests.CARequests.EmailCheck;
-using QuariZo.Shared.Services.CAConnection.Requests.CARequests.CSR;
-using QuariZo.Shared.Services.CAConnection.Requests.CARequests.Renewal;
+using QuariZo.Shared.Services.CAConnection.Requests.CARequests.EmailCheckCreate;
 using QuariZo.Shared.Utils;
-using QuariZo.Shared.Services.CAConnection.Answers.CSRAnswer;
+using Header = QuariZo.Shared.Services.CAConnection.Requests.CARequests.Header;
+using Type = QuariZo.Shared.Services.CAConnection.Requests.CARequests.Type;
+using RenewAnswer = QuariZo.Shared.Services.CAConnection.Answers.ICARenewalAnswer.RenewAnswer;
 
 namespace QuariZo.Shared.Services.CAConnection
 {
@@ -55,7 +57,7 @@ namespace QuariZo.Shared.Services.CAConnection
 				if (response.StatusCode != System.Net.HttpStatusCode.OK)
 				{
 					_log.LogError(message: "CA returned status: {r}", response.StatusCode);
-					throw new HttpStatusException(statusCode: response.StatusCode, statusMessage: response.ReasonPhrase ?? "No reason was given.");
+					throw new HttpStatusException(status: response.StatusCode, message: response.ReasonPhrase ?? "No reason was given.");
 				}
 
 				using Stream responseContent = await response.Content.ReadAsStreamAsync();
@@ -102,7 +104,7 @@ namespace QuariZo.Shared.Services.CAConnection
 
 				_log.LogDebug(message: "Renreq3 url: {}", requestUrl);
 
-				ICAAnswer<ICARenewalAnswer.RenewCertResp> response = await PostCARequestAsync<ICAAnswer<ICARenewalAnswer.RenewCertResp>>(requestUrl, content);
+				RenewAnswer response = await PostCARequestAsync<RenewAnswer>(requestUrl, content);
 				if (response == null)
 				{
 					_log.LogError(message: "Server response could not be parsed.");
@@ -118,7 +120,7 @@ namespace QuariZo.Shared.Services.CAConnection
 				else if (!string.IsNullOrEmpty(response?.Answer?.Body?.Error?.Message))
 				{
 					_log.LogError(message: "Server returned error message: {msg}", response.Answer.Body.Error.Message);
-					throw new CAAnswerException(status: response.Answer.Body.Status, errorMessage: response.Answer.Body.Error.Message);
+					throw new CAAnswerException(status: response.Answer.Body.Status, message: response.Answer.Body.Error.Message);
 				}
 
 				_log.LogError(message: "Server response contained no readable data.");
@@ -137,7 +139,7 @@ namespace QuariZo.Shared.Services.CAConnection
 		{
 			try
 			{
-				string request = XMLUtil.SerializeXmlToString(new ICARequest<IsEmailCheckedRequestBody>()
+				string request = XMLUtil.SerializeXmlToString(new DORTELORRequest<IsEmailCheckedRequestBody>()
 				{
 					Request = new Request<IsEmailCheckedRequestBody>()
 					{
@@ -163,15 +165,8 @@ namespace QuariZo.Shared.Services.CAConnection
 					}
 				});
 
-				var url = _configManager.Config.Otp4evSettings;
-				var requestUrl = _configManager.Config.Environment switch
-				{
-					AppEnvironment.Prod => url.Url.Prod,
-					AppEnvironment.Test => url.Url.Test,
-					AppEnvironment.Dev => url.Url.Dev,
-					_ => url.Url.Prod
-				};
-				var response = await PostCARequestAsync<ICAAnswer<EmailIsCheckedResp>>(requestUrl, request);
+				var requestUrl = _configManager.Config.Otp4evSettings.UrlIsChecked.GetValueForEnvironment(_configManager.Config.Environment);
+				var response = await PostCARequestAsync<DORTELORAnswer<EmailIsCheckedResp>>(requestUrl, request);
 
 				if (response.Answer?.Body?.OK != null)
 				{
@@ -185,7 +180,7 @@ namespace QuariZo.Shared.Services.CAConnection
 				else if (response.Answer?.Body?.Error != null)
 				{
 					_log.LogError(message: "Server returned error message: {msg}", response.Answer.Body.Error.Message);
-					throw new CAAnswerException(status: response.Answer.Body.Status, errorMessage: response.Answer.Body.Error.Message);
+					throw new CAAnswerException(status: response.Answer.Body.Status, message: response.Answer.Body.Error.Message);
 				}
 
 				_log.LogError(message: "Server response contained no readable data.");
@@ -195,6 +190,42 @@ namespace QuariZo.Shared.Services.CAConnection
 			{
 				_log.LogError(exception: exc, message: "Calling otp4env.ischecked FAILED!!!");
 				throw;
+			}
+		}
+
+		public async Task CreateEmailVerifyRequestAsync(string email, string requestCommonName)
+		{
+			string request = XMLUtil.SerializeXmlToString(new DORTELORRequest<EmailCheckCreateReq>()
+			{
+				Request = new Request<EmailCheckCreateReq>()
+				{
+					Header = new Header()
+					{
+						Type = new Type()
+						{
+							Text = "otp4ev",
+							Version = "1"
+						},
+						SubType = "create"
+					},
+					Product_name = "Certification Authority",
+					Product_version = "9.23.0",
+					Body = new EmailCheckCreateReq()
+					{
+						Subject = new EmailCheckCreateSubject() { CommonName = requestCommonName },
+						Language = _configManager.Config.Language ?? AppLanguage.cs,
+						OtpOutput = OtpOutputType.Email,
+						Email = email
+					}
+				}
+			});
+
+			var requestUrl = _configManager.Config.Otp4evSettings.UrlCreate.GetValueForEnvironment(_configManager.Config.Environment);
+			var response = await PostCARequestAsync<DORTELORAnswer<EmailCheckCreateResp>>(requestUrl, request);
+			if (response.Answer?.Body?.Error != null)
+			{
+				_log.LogError(message: "Server returned error message: {msg}", response.Answer.Body.Error.Message);
+				throw new CAAnswerException(status: response.Answer.Body.Status, message: response.Answer.Body.Error.Message);
 			}
 		}
 		#endregion

@@ -18,5 +18,16 @@ namespace QuariZo.Shared.Services.CAConnection
         /// publicCert switches the call to public certificate renewal.
         /// </summary>
         Task<string> PostRenewalRequestAsync(string content, bool publicCert = false);
+
+        /// <summary>
+        /// True when the CA has a verification of the e-mail for the common name (checked or
+        /// pending).
+        /// </summary>
+        Task<bool> IsEmailVerifiedAsync(string email, string commonName);
+
+        /// <summary>
+        /// Asks the CA to send the verification code to the e-mail.
+        /// </summary>
+        Task CreateEmailVerifyRequestAsync(string email, string commonName);
     }
 }

@@ -186,8 +186,8 @@ enableStrongKeyProtection: {}            ", providerName, cert.ToJson(), card?.T
                 keySpec: cert.Icapki2Cert.Properties.KEY_SPEC,
                 signatureAlgorithm: sigAlg,
                 padding: padding,
-                addMissingConsentSupportForSZR: card is not null && !usingEop,
-                addMissingConsentSupportForSZRValue: card is not null && usingEop,
+                secureStoreCardInfo: card is not null && !usingEop,
+                eopCardInfo: card is not null && usingEop,
                 eccCurveAlgorithmOid: curveOid,
                 rsaKeyLength: curveOid is null ? int.Parse(cert.Icapki2Cert.Properties.KEYLENGTH) : null);
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ICA.NET.ICAPKI2.Models;
 using QuariZo.Shared.Models.Certificates;
+using Provider = ICA.NET.ICAPKI2.Models.Provider;
 
 namespace QuariZo.Shared.Services.Crypto
 {

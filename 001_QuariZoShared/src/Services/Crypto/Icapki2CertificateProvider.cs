@@ -8,6 +8,7 @@ using ICA.NET.ICAPKI2.Operations;
 using QuariZo.Shared.Models.Certificates;
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Utils;
+using Provider = ICA.NET.ICAPKI2.Models.Provider;
 
 namespace QuariZo.Shared.Services.Crypto
 {

@@ -192,11 +192,11 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                 #endregion
 
                 #region Go next page
-                // An unresolved combination comes back as PageNames.Default; it is reported to the
+                // An unresolved combination comes back as PageNames.None; it is reported to the
                 // user and navigation does not happen.
                 var targetPage = _reqManager.GetSetReqInfoPage();
 
-                if(PageNames.Default == targetPage)
+                if(PageNames.None == targetPage)
                 {
                     _log.LogError("On selected MasterReqType({}) and Profile({}) cant select page for set req info", _reqManager.ReqInfo.RequestType, _reqManager.ReqInfo.ProfileType);
                     _snackService.ShowDefaultSnack(_locProv.GetVal("SelectReqTypeVMBase_BadCombinationOfReqTypeAndProfile"));

@@ -29,6 +29,7 @@ using QuariZo.Shared.Utils;
 using ICA.NET.MVVM;
 using KeyUsageModel = QuariZo.Shared.Models.KeyInfoModels.KeyUsageModel;
 using ExtendedKeyUsageModel = QuariZo.Shared.Models.KeyInfoModels.ExtendedKeyUsageModel;
+using SubjectAlternativeNameBuilder = ICA.NET.ICAPKI2.Builders.Other.SubjectAlternativeNameBuilder;
 
 #endregion Usings
 
@@ -464,7 +465,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                 ExpertItemsAreVisible = !ExpertItemsAreVisible;
                 // The mode is stored in the request, so InitProperties reads it from config and
                 // not from the request on the next construction.
-                _reqManager.ReqInfo.SetKeyInfoMode = ExpertItemsAreVisible ? SetKeyInfoModes.Expert : SetKeyInfoModes.Standard;
+                _reqManager.ReqInfo.SetKeyInfoMode = ExpertItemsAreVisible ? SetKeyInfoModes.Expert : SetKeyInfoModes.Classic;
                 SetShowHideExpertItemsTitle();
             }
             catch (Exception ex)
@@ -584,7 +585,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
             SendCertInZip = _configManager.Config.KeyInfoSettings?.SendCertInZip ?? true;
             // KeyInfoSettings is dereferenced here without a null check, although later lines
             // guard it with "?.".
-            _reqManager.ReqInfo.SetKeyInfoMode = KeyInfoSettings.SetKeyInfoMode ?? SetKeyInfoModes.Standard;
+            _reqManager.ReqInfo.SetKeyInfoMode = KeyInfoSettings.SetKeyInfoMode ?? SetKeyInfoModes.Classic;
             ExpertItemsAreVisible = _reqManager.ReqInfo.SetKeyInfoMode == SetKeyInfoModes.Expert;
             TwinsSettingsIsVisible = _reqManager.GeneralReqInfo.IsTwinsRequst;
 

@@ -740,7 +740,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                     SubjectInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_SubjectInfoTitleQc");
                     KeyInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_KeyInfoTitleQc");
                 }
-                else if (_reqManager.ReqInfo.ReqFamily == RequestFamilies.NonQualified)
+                else if (_reqManager.ReqInfo.ReqFamily == RequestFamilies.Commercial)
                 {
                     SubjectInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_SubjectInfoKc");
                     KeyInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_KeyDetailsTitleKc");
@@ -758,7 +758,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                     SlaveSubjectInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_SubjectInfoTitleQc");
                     SlaveKeyInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_KeyInfoTitleQc");
                 }
-                else if (_reqManager.SlaveReqInfo.ReqFamily == RequestFamilies.NonQualified)
+                else if (_reqManager.SlaveReqInfo.ReqFamily == RequestFamilies.Commercial)
                 {
                     SlaveSubjectInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_SubjectInfoKc");
                     SlaveKeyInfoTitle = _locProv.GetVal("SummaryReqInfoVMBase_KeyDetailsTitleKc");

@@ -30,7 +30,7 @@ using QuariZo.Shared.Models.Other;
 using QuariZo.Shared.Services.Crypto;
 using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
-using QuariZo.Shared.Services.Other.NamedArguments;
+using static QuariZo.Shared.Services.Other.NamedArguments;
 using QuariZo.Shared.Utils;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -55,7 +55,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
         private readonly IReaderManager               _readerManager;
         private readonly NCConfigManager              _configManager;
         private readonly CertificateRenewHelper       _renewHelper;
-        private          Restrictions.Certificate     _certRestriction;
+        private          Models.Configuration.Restrictions.Certificate     _certRestriction;
 
         // TALNEVO
         protected readonly bool _talnevoRenewal;
@@ -493,8 +493,8 @@ namespace QuariZo.Shared.ViewModels.Renewal
         {
             return new RequestedExtensionsModel(
                 san,
-                new ExtendedKeyUsageModel(false, cert.Icapki2CertificatePropertiesAsXml.Certificate.ExtendedKeyUsage.OID),
-                new KeyUsageModel(true, Enum.GetValues<KeyUsage>()
+                new ICA.NET.ICAPKI2.Models.ExtendedKeyUsageModel(false, cert.Icapki2CertificatePropertiesAsXml.Certificate.ExtendedKeyUsage.OID),
+                new ICA.NET.ICAPKI2.Models.KeyUsageModel(true, Enum.GetValues<KeyUsage>()
                     .Where(x => cert.Icapki2Cert.Properties.KEY_USAGE.HasFlag(x)).ToList()));
         }
 

@@ -123,7 +123,7 @@ public abstract class FinishRenewalVMBase : ObservableObject
 
     protected async Task FinishRenewalAsync(bool send = false)
     {
-        _logger.LogInformation($"{nameof(SignAndSendRequestAsync)}(bool send = false)");
+        _logger.LogInformation($"{nameof(FinishRenewalAsync)}(bool send = false)");
         _logger.LogInformation("send: {}", send);
         string finalReq = DisplayRequest;
 

@@ -6,7 +6,7 @@ using QuariZo.Shared.Models.Navigation;
 using QuariZo.Shared.Services.Crypto;
 using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
-using QuariZo.Shared.Services.Other.NamedArguments;
+using static QuariZo.Shared.Services.Other.NamedArguments;
 using QuariZo.Shared.Utils;
 using ICA.CertificateProfiles.Definitions.X509Names;
 using ICA.NET.ICAPKI2.Models;
@@ -273,7 +273,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
                 _talnevoRenewal = true;
                 _talnevoRenewalReaderName = ra.ReaderName;
                 _talnevoRenewalCertSn = ra.CertificateSerialNumber;
-                _talnevoRenewalContinueAfterCertFound = !ra.CertificateSerialNumber.IsNullOrEmpty();
+                _talnevoRenewalContinueAfterCertFound = !string.IsNullOrEmpty(ra.CertificateSerialNumber);
             }
 
             return Task.CompletedTask;

@@ -15,7 +15,6 @@ using ICA.NET.MVVM;
 using Microsoft.Extensions.Logging;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
-using QuariZo.Shared.Models.Validation;
 using ICA.CertificateProfiles.Definitions.X509Names;
 
 namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
@@ -139,7 +138,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
 
             // The current language is applied once before subscribing. CZ is used when config has
             // none.
-            OnLanguageChanged(_configManager.Config.Language ?? AppLanguage.CZ);
+            OnLanguageChanged(_configManager.Config.Language ?? AppLanguage.cs);
             _locProv.LangChanged += OnLanguageChanged;
         }
 
@@ -436,7 +435,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
             if (ApplicantInfo?.Country?.Value == "SK")
             {
                 CbItemSource item = new CbItemSource("PNO", "Rodné číslo", "Rodné číslo", "Person identification number");
-                item.LongName.UpdateValue(_configManager.Config.Language ?? AppLanguage.CZ);
+                item.LongName.UpdateValue(_configManager.Config.Language ?? AppLanguage.cs);
                 Sn1Types.Add(item);
                 // Init <select> selected value
                 CertificateInfo.Sn1Type.Value = Sn1Types.FirstOrDefault()?.ShortName;
@@ -477,7 +476,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
             if (docTypes == null) { return; }
             foreach (var item in docTypes)
             {
-                item.LongName.UpdateValue(_configManager.Config.Language ?? AppLanguage.CZ);
+                item.LongName.UpdateValue(_configManager.Config.Language ?? AppLanguage.cs);
                 coll.Add(item);
             }
         }

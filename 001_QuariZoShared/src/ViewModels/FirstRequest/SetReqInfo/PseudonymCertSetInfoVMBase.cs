@@ -17,16 +17,13 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using QuariZo.Shared.Models.Configuration;
-using QuariZo.Shared.Models.Gs1;
 using QuariZo.Shared.Models.Other;
 using QuariZo.Shared.Models.Request;
 using QuariZo.Shared.Models.UserData;
-using QuariZo.Shared.Services.CAConnection.CaApi.Models.Responses;
 using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
 using ICA.CertificateProfiles.Validators;
 using QuariZo.Shared.Services.Other;
-using QuariZo.Shared.Services.UserData;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 
