@@ -73,6 +73,11 @@ namespace QuariZo.Shared.Models.Configuration
         public string[] Arguments { get; set; }
 
         /// <summary>
+        /// Named command-line arguments (operator renewal), null when the app was not started with them.
+        /// </summary>
+        public NamedArguments NamedArguments { get; set; }
+
+        /// <summary>
         /// Deserializes Config paths, that contains paths to other config files
         /// </summary>
         public void DeserializeConfigPaths()
@@ -300,6 +305,7 @@ namespace QuariZo.Shared.Models.Configuration
             // HelpDesk has no default: a base file without it makes loading fail.
             Config.HelpDesk = loadedConfig?.HelpDesk ?? throw new Exception("HelpDesk property in config is null");
             Config.UpgradeSettings = loadedConfig?.UpgradeSettings ?? new UpgradeSettings();
+            Config.Otp4evSettings = loadedConfig?.Otp4evSettings ?? new Otp4evSettings();
 
             Config.UpdateLanguage();
         }
@@ -351,6 +357,9 @@ namespace QuariZo.Shared.Models.Configuration
 
             if (loadedConfig.UpgradeSettings != null)
                 Config.UpgradeSettings = loadedConfig.UpgradeSettings;
+
+            if (loadedConfig.Otp4evSettings != null)
+                Config.Otp4evSettings = loadedConfig.Otp4evSettings;
         }
 
         /// <summary>

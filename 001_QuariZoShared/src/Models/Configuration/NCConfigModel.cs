@@ -80,6 +80,9 @@ namespace QuariZo.Shared.Models.Configuration
         [JsonProperty]
         public UpgradeSettings UpgradeSettings { get; set; }
 
+        [JsonProperty]
+        public Otp4evSettings Otp4evSettings { get; set; }
+
         public void UpdateLanguage(AppLanguage? language = null)
         {
             // With no argument and no Language set, the enum's default value is used and then

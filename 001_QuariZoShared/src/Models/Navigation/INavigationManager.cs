@@ -9,8 +9,8 @@ namespace QuariZo.Shared.Models.Navigation
     public interface INavigationManager
     {
         bool CanGoBack { get; }
-        void SetUc(PageNames newPage, bool addCurrentUcToHistory, bool clearHistory = false);
-        void SetUc(IServiceProvider serviceProvider, PageNames newPage, bool addCurrentUcToHistory, bool clearHistory = false);
+        void SetUc(PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false);
+        void SetUc(IServiceProvider serviceProvider, PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false);
         void GoBack();
         object GetViewModel(PageNames pageName);
         object GetViewModel(IServiceProvider serviceProvider, PageNames pageName);

@@ -47,6 +47,12 @@ public class PersonInfoModel : FieldGroupBaseModel
     [JsonProperty]
     public GenericField<string?>? Email { get; set; }
 
+    /// <summary>
+    /// The check box by which the applicant makes the e-mail required (or leaves it out).
+    /// </summary>
+    [JsonProperty]
+    public GenericField<bool?>? EmailIsRequired { get; set; }
+
     [JsonProperty]
     public GenericField<string?>? CommonName { get; set; }
 

@@ -8,7 +8,7 @@ using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Models.KeyInfoModels;
 using QuariZo.Shared.Services.CAConnection;
 using QuariZo.Shared.Services.CAConnection.Requests.CARequests;
-using QuariZo.Shared.Services.CAConnection.Requests.CARequests.ICARenewalRequest;
+using QuariZo.Shared.Services.CAConnection.Requests.CARequests.DORTELORRenewalRequest;
 using QuariZo.Shared.Utils;
 using Microsoft.Extensions.Logging;
 using System;
@@ -276,12 +276,12 @@ pkcs10: {k}", renewingCert, pkcs10);
         /// CertSend is "zip" only when sendCert is true. Null and false both leave it null.
         /// carNumber is written to CardNumber.
         /// </summary>
-        public static ICARequest<ICARenewalRequestBody> GetRenewalRequest(string pkcs10, bool? sendCert = default, string? challengePassword = default, string? carNumber = default)
+        public static DORTELORRequest<DORTELORRenewalRequestBody> GetRenewalRequest(string pkcs10, bool? sendCert = default, string? challengePassword = default, string? carNumber = default)
         {
-            ICARequest<ICARenewalRequestBody> renewalRequest = new()
+            DORTELORRequest<DORTELORRenewalRequestBody> renewalRequest = new()
             {
 
-                Request = new Request<ICARenewalRequestBody>
+                Request = new Request<DORTELORRenewalRequestBody>
                 {
                     Product_name = "Certification Authority",
                     Product_version = "9.16",
@@ -294,7 +294,7 @@ pkcs10: {k}", renewingCert, pkcs10);
                         },
                         Client = "ixralio v3"
                     },
-                    Body = new ICARenewalRequestBody
+                    Body = new DORTELORRenewalRequestBody
                     {
                         KeyAndRequestData = new KeyAndRequestData
                         {

@@ -16,6 +16,11 @@ namespace QuariZo.Shared.Services.Crypto
         /// </summary>
         Task<List<CertificateModel>> GetCertificatesAsync(bool pairCertIntercons = true);
 
+        /// <summary>
+        /// Certificates on the card in the given reader; a null provider lists them all.
+        /// </summary>
+        Task<List<CertificateModel>> GetCertificatesAsync(CardProvider provider, bool pairCertIntercons = true);
+
         Task<List<CardProvider>> GetPresentCardsAsync();
 
         Task<Card> GetPresentCardAsync(string providerName, string readerName);

@@ -13,5 +13,15 @@ namespace QuariZo.Shared.Services.Crypto
     {
         Task<string> GenerateCertificateRequestAsync(KeyInfo keyInfo, X509NameCollection data,
             RequestedExtensionsModel requestedExtensions);
+
+        /// <summary>
+        /// Creates the key pair the request will be signed with.
+        /// </summary>
+        Task GeneratePrivateKeyAsync(KeyInfo keyInfo);
+
+        /// <summary>
+        /// Creates the request for a key made by GeneratePrivateKeyAsync.
+        /// </summary>
+        Task<string> GenerateRequestAsync(KeyInfo keyInfo, X509NameCollection data, RequestedExtensionsModel requestedExtensions);
     }
 }

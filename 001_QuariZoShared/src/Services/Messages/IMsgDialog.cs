@@ -49,6 +49,11 @@ namespace QuariZo.Shared.Services.Messages
         Task ShowWaitDialogAsync(string message);
 
         /// <summary>
+        /// A wait dialog that closes when the result is disposed.
+        /// </summary>
+        Task<IDisposable> ShowDisposableWaitDialogAsync(string message);
+
+        /// <summary>
         /// Synchronous so that it can close a wait dialog from a finally block or an error path.
         /// </summary>
         void HideWaitDialog();

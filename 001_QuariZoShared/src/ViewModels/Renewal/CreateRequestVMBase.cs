@@ -576,14 +576,14 @@ namespace QuariZo.Shared.ViewModels.Renewal
             // The wait dialog is hidden first so the selection dialog is not covered by it.
             _dialog.HideWaitDialog();
             var sel = await _dialog.ShowSelectCardDialogAsync(cards);
-            if (sel.wasCanceled)
+            if (sel.Canceled)
             {
                 _logger.LogInformation("ShowSelectCardDialogAsync dialog canceled");
 
                 return sel;
             }
 
-            _logger.LogInformation("Selected card: {}", sel.selectedCardProvider.ToJson());
+            _logger.LogInformation("Selected card: {}", sel.SelectedCard.ToJson());
 
             _logger.LogInformation("SelectCardAsync() - OK");
 

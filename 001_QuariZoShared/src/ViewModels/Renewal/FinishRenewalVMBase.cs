@@ -21,6 +21,7 @@ using System.Text;
 using System.Windows.Input;
 
 using ILogger = Microsoft.Extensions.Logging.ILogger;
+using ICARenewalRequest = QuariZo.Shared.Services.CAConnection.Requests.ICARenewalRequest;
 
 namespace QuariZo.Shared.ViewModels.Renewal;
 

@@ -10,6 +10,7 @@ using QuariZo.Shared.Utils;
 using Microsoft.Extensions.Logging;
 using System.Text;
 using System.Windows.Input;
+using RenewAnswer = QuariZo.Shared.Services.CAConnection.Answers.ICARenewalAnswer.RenewAnswer;
 
 namespace QuariZo.Shared.ViewModels.Renewal
 {
@@ -149,7 +150,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
                         throw new NotImplementedException();
                 }
 
-                var answer = await _caClient.PostCARequestAsync<ICAAnswer<ICARenewalAnswer.RenewCertResp>>(caUrl, Request);
+                var answer = await _caClient.PostCARequestAsync<RenewAnswer>(caUrl, Request);
                 // The wait dialog is closed before the result dialogs open; the finally block
                 // closes it again for paths that throw.
                 _dialog.HideWaitDialog();

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using QuariZo.Shared.Services.CAConnection.Answers.ICARenewalAnswer;
 
 namespace QuariZo.Shared.Services.CAConnection.Answers.DORTELORRenewalAnswer
 {
