@@ -16,6 +16,9 @@ namespace QuariZo.Shared.Exceptions {
 		/// <summary>
 		/// Uses placeholder values instead of null so logged details stay filled in.
 		/// </summary>
+		public BicaRestException(ErrorResp error) : this(error, error?.Message ?? "BICA REST error") {
+		}
+
 		public BicaRestException(string message) : base(message) {
 			BicaErrorCode = "Unspecified";
 			BicaErrorMessage = message;

@@ -224,11 +224,10 @@ namespace QuariZo.Shared.Models.Configuration
                 if (condition.Profile != null && condition.Profile != profileType)
                     continue;
 
-                // Both sides are compared with slaveReqType only; masterReqType is never read, so
-                // a condition matches when either of its request types equals the slave type, and
-                // a null slave type matches conditions that have a null on either side.
-                if (condition.MasterReqType != slaveReqType &&
-                    condition.SlaveReqType != slaveReqType)
+                // A condition applies only to its own pair of master and slave request types; no
+                // slave type (null or None) matches no slave type.
+                if (condition.MasterReqType != masterReqType ||
+                    (condition.SlaveReqType ?? RequestTypes.None) != (slaveReqType ?? RequestTypes.None))
                     continue;
 
                 // Conditions are applied in list order, so with several matches the later one wins

@@ -98,6 +98,8 @@ namespace QuariZo.Shared.Models.Language
         /// </summary>
         public static bool operator ==(XmlLocalizedString x, XmlLocalizedString y)
         {
+            if (x is null || y is null)
+                return ReferenceEquals(x, y);
             return x.Cz == y.Cz && x.Sk == y.Sk && x.En == y.En;
         }
 

@@ -52,18 +52,18 @@ namespace QuariZo.Shared.Services.Other {
         }
 
         /// <summary>
-        /// This reads the process command line, not the array passed to ParseArguments.
+        /// This reads the process command line (unless given other arguments), not the array passed
+        /// to ParseArguments.
         /// </summary>
-        public static bool UseNamedArguments() {
-            return Environment.GetCommandLineArgs().Contains("--use-named-args");
+        public static bool UseNamedArguments(string[]? args = null) {
+            return (args ?? Environment.GetCommandLineArgs()).Contains("--use-named-args");
         }
 
-        public static NamedArguments ParseNamedArguments() {
-            if(!UseNamedArguments()) {
+        public static NamedArguments ParseNamedArguments(string[]? args = null) {
+            args ??= Environment.GetCommandLineArgs();
+            if(!UseNamedArguments(args)) {
                 throw new InvalidOperationException("Named arguments are not used.");
             }
-
-            var args = Environment.GetCommandLineArgs();
 
 
 
