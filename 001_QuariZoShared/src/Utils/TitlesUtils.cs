@@ -41,11 +41,10 @@ namespace QuariZo.Shared.Utils {
         }
 
         /// <summary>
-        /// Entries must be separated by Environment.NewLine. Other line endings leave the whole
-        /// text as a single entry. Blank lines are dropped.
+        /// Entries are separated by CR-LF or LF. Blank lines are dropped.
         /// </summary>
         private static List<string> InitTitles(string titles) {
-            return new List<string>(titles.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            return new List<string>(titles.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries));
         }
     }
 }

@@ -74,7 +74,7 @@ namespace QuariZo.Shared.Services.Other {
         #region Private
 
         /// <summary>
-        /// Rows are split on Environment.NewLine and fields on ','. A row with 2 fields uses the
+        /// Rows are split on CR-LF or LF and fields on ','. A row with 2 fields uses the
         /// two-value constructor. A row with 4 or more uses only the first four. Rows with 1 or 3
         /// fields, including blank lines, are skipped. A comma inside a value shifts the fields.
         /// </summary>
@@ -85,7 +85,7 @@ namespace QuariZo.Shared.Services.Other {
                 return ret;
             }
 
-            var rows = data.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            var rows = data.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
             if(rows == null || rows.Length == 0) {
                 return ret;
             }
