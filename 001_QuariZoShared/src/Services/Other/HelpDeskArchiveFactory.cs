@@ -46,8 +46,10 @@ namespace QuariZo.Shared.Services.Other
 			_logger.LogInformation($"{nameof(logFilePath)}: {{}}", logFilePath);
 
 			// The folder name is fixed and reused. Files left by a run that failed before cleanup
-			// make the later copies throw, since none of them overwrite.
+			// would make the later copies throw, since none of them overwrite, so they are cleared.
 			DirectoryInfo temp = Directory.CreateDirectory(Path.GetTempPath() + "\\quarizo");
+			temp.Delete(true);
+			temp.Create();
 
 			_logger.LogInformation("Dumping configManager to JSON");
 			DumpConfigManager(temp.FullName);
@@ -108,6 +110,7 @@ namespace QuariZo.Shared.Services.Other
 		private static string CreateZip(DirectoryInfo tempDir)
 		{
 			string zip = Path.Combine(Path.GetTempPath(), $"{tempDir.Name}.zip");
+			File.Delete(zip);
 			ZipFile.CreateFromDirectory(tempDir.FullName, zip, CompressionLevel.SmallestSize, false);
 			return zip;
 		}
