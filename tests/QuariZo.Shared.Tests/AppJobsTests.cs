@@ -15,8 +15,6 @@ using QuariZo.Shared.Services.Settings;
 using QuariZo.Shared.ViewModels;
 
 // TestApp.LoadConfig copies the shipped config to one shared path; classes running in parallel collide there.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace QuariZo.Shared.Tests;
 
 // J20-J24: help-desk archive (saved, e-mailed), language switch, hidden environment switch and the

@@ -9,6 +9,9 @@ using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
 using Strings = QuariZo.ResxProvider.Strings.Resources;
 
+// The tests share the config files beside the exe, the software card and the certificate store.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace QuariZo.Shared.Tests;
 
 /// <summary>
