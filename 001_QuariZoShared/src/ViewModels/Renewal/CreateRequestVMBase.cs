@@ -27,11 +27,13 @@ using QuariZo.Shared.Models.Configuration.Restrictions;
 using QuariZo.Shared.Models.KeyInfoModels;
 using QuariZo.Shared.Models.Navigation;
 using QuariZo.Shared.Models.Other;
+using QuariZo.Shared.Models.Request;
 using QuariZo.Shared.Services.Crypto;
 using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
 using static QuariZo.Shared.Services.Other.NamedArguments;
 using QuariZo.Shared.Utils;
+using QuariZo.Shared.ViewModels.FirstRequest.SummaryReqInfo;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
@@ -42,7 +44,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
     /// finishing page and the operator path that writes a request file and closes. Derived classes
     /// supply the commands and the way the application closes.
     /// </summary>
-    public abstract class CreateRequestVMBase : ObservableObject, IDataErrorInfo
+    public abstract class CreateRequestVMBase : ObservableObject, IDataErrorInfo, IDisposable
     {
         #region Fields
 
@@ -55,6 +57,8 @@ namespace QuariZo.Shared.ViewModels.Renewal
         private readonly IReaderManager               _readerManager;
         private readonly NCConfigManager              _configManager;
         private readonly CertificateRenewHelper       _renewHelper;
+        private readonly IEmailVerifyFacade           _emailVerifyFacade;
+        private readonly ISnackBarService             _snackBarService;
         private          Models.Configuration.Restrictions.Certificate     _certRestriction;
 
         // TALNEVO
@@ -183,6 +187,20 @@ namespace QuariZo.Shared.ViewModels.Renewal
 
         public IServiceScope ServiceScope { get; set; }
 
+        private EmailToVerifyViewModel _emailToVerify;
+
+        /// <summary>
+        /// The e-mail of the certificate's alternative names with its state at the CA; null when
+        /// there is none or it was removed from the request.
+        /// </summary>
+        public EmailToVerifyViewModel EmailToVerify
+        {
+            get => _emailToVerify;
+            set => SetProperty(ref _emailToVerify, value);
+        }
+
+        private bool _emailRemoved;
+
         public List<Tuple<string, string>> EkuDisplay
         {
             get
@@ -237,7 +255,9 @@ namespace QuariZo.Shared.ViewModels.Renewal
             ICertificateRequestGenerator certificateRequestGenerator,
             NCConfigManager configManager,
             CertificateRenewHelper reneweHelper,
-            IReaderManager readerManager)
+            IReaderManager readerManager,
+            IEmailVerifyFacade emailVerifyFacade,
+            ISnackBarService snackBarService)
         {
             _logger = logger;
             _navigationManager = navigationManager;
@@ -248,6 +268,8 @@ namespace QuariZo.Shared.ViewModels.Renewal
             _configManager = configManager;
             _renewHelper = reneweHelper;
             _readerManager = readerManager;
+            _emailVerifyFacade = emailVerifyFacade;
+            _snackBarService = snackBarService;
             SendZip = _configManager.Config.RenewalSettings.SendCertInZipDefault.GetValueOrDefault();
 
             _locProv.LangChanged += _locProv_LangChanged;
@@ -472,6 +494,9 @@ namespace QuariZo.Shared.ViewModels.Renewal
                 _logger.LogWarning(ex, "Extract SAN from cert failed. Probably empty SAN");
             }
 
+            // An e-mail the user removed from the request is left out of every new request.
+            if (_emailRemoved) { san?.GeneralNames.RemoveAll(x => x.Type == OpenSslGeneralNameType.Email); }
+
             var reqExt = CreateRequestedExtensions(cert, san);
 
             var subject = _renewHelper.ExtractSubjectFromCertificate(cert);
@@ -616,8 +641,71 @@ namespace QuariZo.Shared.ViewModels.Renewal
         #region Commands
 
         public ICommand GoNextCommand { get; set; }
+        public ICommand RemoveEmailCommand { get; set; }
+        public ICommand ResendEmailVerifyRequestCommand { get; set; }
 
         protected abstract void InitCommands();
+
+        /// <summary>
+        /// Waits until the card in the reader is ready after the user was asked to insert one.
+        /// </summary>
+        protected abstract Task WaitForCardAsync(string readerName);
+
+        /// <summary>
+        /// Called when the page is shown: the e-mail of the certificate's alternative names is
+        /// looked up at the CA. A failed lookup is logged and leaves it shown as not verified.
+        /// </summary>
+        public async Task OnLoadedAsync()
+        {
+            var email = San?.GeneralNames.FirstOrDefault(x => x.Type == OpenSslGeneralNameType.Email)?.Data;
+            if (email == null || _emailRemoved || EmailToVerify != null) { return; }
+
+            EmailToVerify = new EmailToVerifyViewModel(email, false, SelectedCert.CommonName ?? "", _emailVerifyFacade);
+            try
+            {
+                await EmailToVerify.CheckIsVerifiedAsync();
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "Checking the e-mail verification at the CA failed");
+            }
+        }
+
+        /// <summary>
+        /// Asks the CA to send the verification of the e-mail again; the user is told to confirm it.
+        /// </summary>
+        protected async Task CreateEmailVerifyRequestAsync()
+        {
+            try
+            {
+                await EmailToVerify.CreateEmailVerifyRequestAsync();
+                _snackBarService.ShowDefaultSnack(string.Format(_locProv.GetVal("PersonalCertSetInfoVMBase_GoNext_EmailNotVerified"), EmailToVerify.Email));
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "CreateEmailVerifyRequestAsync() - FAILED");
+                await _dialog.ShowErrorAsync(string.Format(_locProv.GetVal("UnexpectedError"), ex.Message));
+            }
+        }
+
+        /// <summary>
+        /// Removes the e-mail from the alternative names of the new request(s).
+        /// </summary>
+        protected Task RemoveEmailFromRequestAsync()
+        {
+            _emailRemoved = true;
+            San?.GeneralNames.RemoveAll(x => x.Type == OpenSslGeneralNameType.Email);
+            OnPropertyChanged(nameof(San));
+            EmailToVerify?.Dispose();
+            EmailToVerify = null;
+            return Task.CompletedTask;
+        }
+
+        public void Dispose()
+        {
+            _locProv.LangChanged -= _locProv_LangChanged;
+            EmailToVerify?.Dispose();
+        }
 
         protected async Task GoNextAsync()
         {
@@ -689,7 +777,10 @@ namespace QuariZo.Shared.ViewModels.Renewal
                         return;
                     }
 
-                    if (CheckCardIsAllowed(selCard) == CardNotAllowedReason.CardNotAllowed)
+                    // Qualified and twin certificates (tens digit 1) may not go on this card model,
+                    // even if the restriction list allows it.
+                    if (CheckCardIsAllowed(selCard) == CardNotAllowedReason.CardNotAllowed ||
+                        ((SelectedCert.CertType.IsQualified() || (int)SelectedCert.CertType / 10 % 10 == 1) && selCard.CardName == "ICA Starcos 3 eSign"))
                     {
                         await _dialog.ShowErrorAsync(
                             _locProv.GetVal("SubsequentCertItemsEditVMBase_GoNextAsync_CardNotAllowed"));
@@ -853,6 +944,8 @@ namespace QuariZo.Shared.ViewModels.Renewal
 
                             return;
                         }
+
+                        await WaitForCardAsync(_talnevoRenewalReaderName);
                     }
                 }
 
@@ -864,10 +957,10 @@ namespace QuariZo.Shared.ViewModels.Renewal
 
                 if (_talnevoRenewalChangeCard)
                 {
-                    // With a card change, the user is prompted until the provider read from the
-                    // reader differs from the old card. Without a card change, the new keys go
-                    // onto the card that is already inserted.
-                    while (newCard == _card)
+                    // With a card change, the user is prompted until the card read from the
+                    // reader has another number than the old card. Without a card change, the new
+                    // keys go onto the card that is already inserted.
+                    while (newCard.CardNumber == _card.CardNumber)
                     {
                         if (!await ShowInsertNewCardDialogAsync())
                         {
@@ -875,6 +968,8 @@ namespace QuariZo.Shared.ViewModels.Renewal
 
                             return;
                         }
+
+                        await WaitForCardAsync(_talnevoRenewalReaderName);
 
                         cards = await GetCardsWithDialogAsync();
                         newCard = cards.First(x => x.ReaderName == _talnevoRenewalReaderName);
