@@ -142,6 +142,7 @@ public sealed class RenewalRig : IAsyncDisposable
     private readonly X509Certificate2 _ca;
     private readonly List<X509Certificate2> _stored = new();
     private Microsoft.AspNetCore.Builder.WebApplication? _server;
+    private readonly string? _cardsBefore = Environment.GetEnvironmentVariable("ICAPKI2_SOFTCARD_DIR");
 
     private string CardDir => Path.Combine(Dir, "cards", Reader);
 
@@ -273,6 +274,7 @@ public sealed class RenewalRig : IAsyncDisposable
             await _server.DisposeAsync();
         }
         await _services.DisposeAsync();
+        Environment.SetEnvironmentVariable("ICAPKI2_SOFTCARD_DIR", _cardsBefore);
         Directory.Delete(Dir, true);
     }
 }
