@@ -54,6 +54,8 @@ using System.Net.Http;
 
 namespace QuariZo;
 
+using ICAPKI2 = ICA.NET.ICAPKI2.ICAPKI2;
+
 public partial class App
 {
     /// <summary>
@@ -192,7 +194,7 @@ public partial class App
         mainWin.InitTopButtons();
         mainWin.InitLanguage();
         var navMgr = AppHost.Services.GetRequiredService<INavigationManager>();
-        navMgr.SetUc(PageNames.RenewSelectCert, false, false);
+        navMgr.SetUc(PageNames.RenewalSelectCertificate, false, false);
         mainWin.WindowStartupLocation = WindowStartupLocation.CenterScreen;
         mainWin.Show();
     }
@@ -276,18 +278,17 @@ public partial class App
         // Without StartupSettings, request type arguments are ignored and the welcome page opens.
         if (configManager.Config?.StartupSettings == null)
         {
-            navigationManager?.SetUc(PageNames.SelectWelcome);
+            navigationManager?.SetUc(PageNames.SelectRequestType);
         }
         else
         {
-            ArgumentToConfigParser argToConfigParser = App.AppHost.Services.GetRequiredService<ArgumentToConfigParser>();
             RequestTypes targetReqType = default;
             RequestTypes targetSlaveReqType = default;
             // true reads the master request type and false the slave type. A value is overridden
             // only when parsing succeeds; otherwise the config value stays.
-            if (argToConfigParser.TryGetRequestTypeFromArgs(args, ref targetReqType, true))
+            if (ArgumentToConfigParser.TryGetRequestTypeFromArgs(args, ref targetReqType, true))
                 configManager.Config.StartupSettings.TargetReqType = targetReqType;
-            if (argToConfigParser.TryGetRequestTypeFromArgs(args, ref targetSlaveReqType, false))
+            if (ArgumentToConfigParser.TryGetRequestTypeFromArgs(args, ref targetSlaveReqType, false))
                 configManager.Config.StartupSettings.TargetSlaveReqType = targetSlaveReqType;
 
             // Must run after the request type overrides above, since the page is picked from
@@ -305,16 +306,16 @@ public partial class App
             if (!string.IsNullOrWhiteSpace(configManager.ArgumentConfigPath)) sourceFileList.Add(configManager.ArgumentConfigPath);
             configManager.LoadUserDataSettings(sourceFileList);
 
-            if (targetPage == PageNames.SetReqInfo)
+            if (targetPage == PageNames.SetReqInfoPersonal)
             {
                 // Conditions for the chosen master, slave and profile types must be applied before
                 // picking the request info page.
                 configManager.ApplyAdditionalConditions(requestSettingsFacade.ReqInfo.RequestType, requestSettingsFacade.SlaveReqInfo?.RequestType, requestSettingsFacade.ReqInfo.ProfileType);
 
                 PageNames nextPage = requestSettingsFacade.GetSetReqInfoPage();
-                // Default means no page exists for this request type and profile combination; the
+                // None means no page exists for this request type and profile combination; the
                 // user sees an error and startup stops.
-                if (nextPage == PageNames.Default)
+                if (nextPage == PageNames.None)
                 {
                     _log.LogError("On selected MasterReqType({}) and Profile({}) cant select page for set req info", requestSettingsFacade.ReqInfo.RequestType, requestSettingsFacade.ReqInfo.ProfileType);
                     await msgService.ShowErrorAsync(locProv.GetVal("SelectReqTypeVMBase_BadCombinationOfReqTypeAndProfile")); //Popup dialog shows up
@@ -323,10 +324,10 @@ public partial class App
 
                 navigationManager.SetUc(nextPage);
             }
-            else if (targetPage == PageNames.SelectReqType)
+            else if (targetPage == PageNames.SelectRequestType || targetPage == PageNames.SetProfile)
             {
                 //Workaround for RequestTypes like PersonalCertRenew, PersonalCertChange, etc. Because we cant go back with them
-                navigationManager.SetUc(PageNames.SelectWelcome);
+                navigationManager.SetUc(PageNames.SelectRequestType);
 
                 // FirstOrDefault yields null when no MasterReqTypes entry matches both the target
                 // master and slave types; that null is passed on to SelectReqType. The welcome
@@ -410,8 +411,6 @@ public partial class App
         services.AddSingleton<IReaderManager, ReaderManager>();
         services.AddScoped<CertificateRenewHelper>();
 
-        services.AddTransient<ArgumentToConfigParser>();
-
         services.AddSingleton<IUpgradeService>(e => 
         { 
             var config = e.GetRequiredService<NCConfigManager>(); 
@@ -420,7 +419,7 @@ public partial class App
 
             // The URL is picked for the current environment, falling back to Prod when no
             // environment is set.
-            string? upgradeUrl = config?.Config?.UpgradeSettings?.UpgradeURL?.GetValueForEnvironment(config?.Config?.Environment ?? AppEnvironment.Prod);
+            string? upgradeUrl = config?.Config?.UpgradeSettings?.UpgradeURL?.GetUrlForEnvironment(config?.Config?.Environment ?? AppEnvironment.Prod);
             // This singleton is built the first time it is resolved, at the update check in
             // BasicStartupAsync. That happens after the base config and environment are set but
             // before any specific config loads, so its URL and flags come from the base config
@@ -463,7 +462,6 @@ public partial class App
         services.AddScoped<MainWinVM>();
         services.AddScoped<SelectReqTypeVM>();
         services.AddTransient<SelectProfileVM>();
-        services.AddScoped<SendLogVM>();
         services.AddTransient<PersonalCertSetInfoVM>();
         services.AddTransient<ServerCertSetInfoVM>();
         services.AddTransient<PseudonymCertSetInfoVM>();

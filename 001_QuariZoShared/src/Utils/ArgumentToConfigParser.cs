@@ -59,6 +59,22 @@ namespace QuariZo.Shared.Utils
         // Public methods
         //-------------------------
 
+        /// <summary>
+        /// Reads the request type of the "certtype=" arguments (the last one wins): the master type
+        /// when master is true, otherwise the slave type. reqType is set only when true is returned.
+        /// </summary>
+        public static bool TryGetRequestTypeFromArgs(string[] args, ref RequestTypes reqType, bool master)
+        {
+            var config = new NCConfigModel();
+            foreach (var pair in (args ?? Array.Empty<string>()).Select(x => x.Split('=')).Where(x => x.Length >= 2 && x[0] == "certtype"))
+                TryParseReqType(config, pair[1]);
+
+            var type = master ? config.StartupSettings?.TargetReqType : config.StartupSettings?.TargetSlaveReqType;
+            if (type == null) return false;
+            reqType = type.Value;
+            return true;
+        }
+
         public static void ParseArgumentsToNcConfig(ILogger log, string[] args, NCConfigModel config)
         {
             try

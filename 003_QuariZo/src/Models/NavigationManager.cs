@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using ICA.NET.Extensions;
 using QuariZo.Shared.Models.Navigation;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -159,18 +158,18 @@ public class NavigationManager : INavigationManager
     {
         object? newVM = pageName switch
         {
-            PageNames.SelectReqType => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SelectReqTypeVM>(),
-            PageNames.SelectProfile => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SelectProfileVM>(),
-            PageNames.SetReqInfoPersonalCert => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetReqInfo.PersonalCertSetInfoVM>(),
-            PageNames.SetReqInfoServerCert => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetReqInfo.ServerCertSetInfoVM>(),
-            PageNames.SetReqInfoPseudonymCert => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetReqInfo.PseudonymCertSetInfoVM>(),
+            PageNames.SelectRequestType => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SelectReqTypeVM>(),
+            PageNames.SetProfile => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SelectProfileVM>(),
+            PageNames.SetReqInfoPersonal => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetReqInfo.PersonalCertSetInfoVM>(),
+            PageNames.SetReqInfoServer => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetReqInfo.ServerCertSetInfoVM>(),
+            PageNames.SetReqInfoPseudonym => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetReqInfo.PseudonymCertSetInfoVM>(),
             PageNames.SetKeyInfo => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SetKeyInfoVM>(),
             PageNames.SummaryReqInfo => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SummaryReqInfoVM>(),
-            PageNames.SaveReq => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SaveRequestVM>(),
+            PageNames.SaveRequest => serviceProvider.GetRequiredService<ViewModels.FirstRequest.SaveRequestVM>(),
             PageNames.SendLog => serviceProvider.GetRequiredService<ViewModels.Dialogs.SendLogVM>(),
-            PageNames.SelectToBeRenewed => serviceProvider.GetRequiredService<ViewModels.Renewal.SelectCertificateVM>(),
-            PageNames.CreateRenewalRequest => serviceProvider.GetRequiredService<ViewModels.Renewal.CreateRequestVM>(),
-            PageNames.FinishRenewal => serviceProvider.GetRequiredService<ViewModels.Renewal.FinishRenewalVM>(),
+            PageNames.RenewalSelectCertificate => serviceProvider.GetRequiredService<ViewModels.Renewal.SelectCertificateVM>(),
+            PageNames.RenewalCreateRequest => serviceProvider.GetRequiredService<ViewModels.Renewal.CreateRequestVM>(),
+            PageNames.RenewalFinishRenewal => serviceProvider.GetRequiredService<ViewModels.Renewal.FinishRenewalVM>(),
             PageNames.SendExistingRequest => serviceProvider.GetRequiredService<ViewModels.Renewal.SendExistingRequestVM>(),
             _ => null
         };
@@ -188,18 +187,18 @@ public class NavigationManager : INavigationManager
     {
         return pageName switch
         {
-            PageNames.SelectReqType => typeof(Views.FirstRequest.SelectReqTypeView),
-            PageNames.SelectProfile => typeof(Views.FirstRequest.SelectProfileView),
-            PageNames.SetReqInfoPersonalCert => typeof(Views.FirstRequest.SetReqInfo.PersonalCertSetInfoView),
-            PageNames.SetReqInfoServerCert => typeof(Views.FirstRequest.SetReqInfo.ServerCertSetInfoView),
-            PageNames.SetReqInfoPseudonymCert => typeof(Views.FirstRequest.SetReqInfo.PseudonymCertSetInfoView),
+            PageNames.SelectRequestType => typeof(Views.FirstRequest.SelectReqTypeView),
+            PageNames.SetProfile => typeof(Views.FirstRequest.SelectProfileView),
+            PageNames.SetReqInfoPersonal => typeof(Views.FirstRequest.SetReqInfo.PersonalCertSetInfoView),
+            PageNames.SetReqInfoServer => typeof(Views.FirstRequest.SetReqInfo.ServerCertSetInfoView),
+            PageNames.SetReqInfoPseudonym => typeof(Views.FirstRequest.SetReqInfo.PseudonymCertSetInfoView),
             PageNames.SetKeyInfo => typeof(Views.FirstRequest.SetKeyInfoView),
             PageNames.SummaryReqInfo => typeof(Views.FirstRequest.SummaryReqInfoView),
-            PageNames.SaveReq => typeof(Views.FirstRequest.SaveRequestView),
+            PageNames.SaveRequest => typeof(Views.FirstRequest.SaveRequestView),
             PageNames.SendLog => typeof(Views.Dialogs.SendLogView),
-            PageNames.SelectToBeRenewed => typeof(Views.Renewal.SelectCertificateView),
-            PageNames.CreateRenewalRequest => typeof(Views.Renewal.CreateRequestView),
-            PageNames.FinishRenewal => typeof(Views.Renewal.FinishRenewalView),
+            PageNames.RenewalSelectCertificate => typeof(Views.Renewal.SelectCertificateView),
+            PageNames.RenewalCreateRequest => typeof(Views.Renewal.CreateRequestView),
+            PageNames.RenewalFinishRenewal => typeof(Views.Renewal.FinishRenewalView),
             PageNames.SendExistingRequest => typeof(Views.Renewal.SendExistingRequestView),
             _ => null
         };

@@ -63,7 +63,7 @@ namespace QuariZo.ViewModels
 
                 _log.LogDebug("Change language to " + lang);
                 CultureInfo culture;
-                AppLanguage appLang = AppLanguage.Czech;
+                AppLanguage appLang = AppLanguage.cs;
                 // Only "en" and "sk" are matched; any other value, including enum names such as
                 // "English", falls through to Czech.
                 switch (lang)
@@ -71,19 +71,19 @@ namespace QuariZo.ViewModels
                     case "en":
                         culture = new CultureInfo("en-US");
                         WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture = culture;
-                        appLang = AppLanguage.English;
+                        appLang = AppLanguage.en;
                         RbEnglishIsChecked = true;
                         break;
                     case "sk":
                         culture = new CultureInfo("sk-SK");
                         WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture = culture;
-                        appLang = AppLanguage.Slovak;
+                        appLang = AppLanguage.sk;
                         RbSlovakIsChecked = true;
                         break;
                     default:
                         culture = new CultureInfo("cs-CZ");
                         WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture = culture;
-                        appLang = AppLanguage.Czech;
+                        appLang = AppLanguage.cs;
                         RbCzechIsChecked = true;
                         break;
                 }
@@ -116,15 +116,15 @@ namespace QuariZo.ViewModels
                 // counts, not just the language prefix.
                 if (currentCulture.Name.ToLower().Contains("cs"))
                 {
-                    ChangeLanguage(AppLanguage.Czech.ToString());
+                    ChangeLanguage(AppLanguage.cs.ToString());
                     return;
                 }
                 if (currentCulture.Name.ToLower().Contains("sk"))
                 {
-                    ChangeLanguage(AppLanguage.Slovak.ToString());
+                    ChangeLanguage(AppLanguage.sk.ToString());
                     return;
                 }
-                ChangeLanguage(AppLanguage.English.ToString());
+                ChangeLanguage(AppLanguage.en.ToString());
             }
             else
             {

@@ -16,7 +16,6 @@ using QuariZo.Shared;
 using System.Security.Policy;
 using System.Threading.Channels;
 using System.Windows.Documents.DocumentStructures;
-using QuariZo.Shared.Models.Http;
 
 
 namespace QuariZo.Views

@@ -63,10 +63,10 @@ namespace QuariZo.Services.Messages
         public async Task<IDisposable> ShowDisposableWaitDialogAsync(string message) => await _dialogManager.ShowDisposableWaitDialogAsync(_locProv.GetVal("MsgDialogsService_WaitPlease"), message);
 
         /// <summary>
-        /// Returns whether the user confirmed along with the chosen card, or null for the card when
+        /// Returns whether the user cancelled along with the chosen card, or null for the card when
         /// none was returned.
         /// </summary>
-        public async Task<(bool result, CardProvider? selectedProvider)> ShowSelectCardDialogAsync(IEnumerable<CardProvider> availableCards, string headerText, string subHeaderText, string selectButtonText, string cancelButtonText)
+        public async Task<(bool Canceled, CardProvider? SelectedCard)> ShowSelectCardDialogAsync(IEnumerable<CardProvider> availableCards, string headerText, string subHeaderText, string selectButtonText, string cancelButtonText)
         {
             //Create view model
             var dialogViewModel = new SelectCardViewModel()
@@ -102,7 +102,7 @@ namespace QuariZo.Services.Messages
         /// <summary>
         /// Uses localized header, subheader and button texts, so callers only supply the cards.
         /// </summary>
-        public Task<(bool result, CardProvider? selectedProvider)> ShowSelectCardDialogAsync(IEnumerable<CardProvider> availableCards)
+        public Task<(bool Canceled, CardProvider? SelectedCard)> ShowSelectCardDialogAsync(IEnumerable<CardProvider> availableCards)
         {
             return ShowSelectCardDialogAsync(availableCards,
                 _locProv.GetVal("SelectCardDialog_SelectSmartCard"),

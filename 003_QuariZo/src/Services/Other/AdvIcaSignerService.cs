@@ -41,8 +41,8 @@ namespace QuariZo.Services.Other
             // Init
             LicenseVerifyEnvironment liceneEnv = env switch
             {
-                AppEnvironment.Production => LicenseVerifyEnvironment.Client,
-                AppEnvironment.UAT => LicenseVerifyEnvironment.Client,
+                AppEnvironment.Prod => LicenseVerifyEnvironment.Client,
+                AppEnvironment.Test => LicenseVerifyEnvironment.Client,
                 _ => LicenseVerifyEnvironment.Test
             };
 

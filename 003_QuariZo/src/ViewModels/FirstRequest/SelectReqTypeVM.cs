@@ -95,7 +95,7 @@ public class SelectReqTypeVM : SelectReqTypeVMBase
     {
         try
         {
-            _navManager.SetUc(PageNames.Renewal);
+            _navManager.SetUc(PageNames.RenewalSelectCertificate);
         }
         catch (Exception e)
         {

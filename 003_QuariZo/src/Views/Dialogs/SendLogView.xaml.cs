@@ -1,10 +1,4 @@
-using QuariZo.Extensions;
 using QuariZo.Models;
-using QuariZo.Services.API;
-using QuariZo.Services.Dialog;
-using QuariZo.Services.Loading;
-using QuariZo.Services.Validation;
-using QuariZo.Models.Validation.Result;
 using QuariZo.ViewModels;
 using ModernWpf.Controls;
 using System.Windows;
