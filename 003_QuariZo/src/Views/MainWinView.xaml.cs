@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 using QuariZo.ViewModels;
-using QuariZo.Views.Renewal;
 using Microsoft.Extensions.DependencyInjection;
 using ModernWpf.Media.Animation;
 using QuariZo.Shared.Models.Configuration;
