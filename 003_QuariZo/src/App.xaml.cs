@@ -327,6 +327,7 @@ public partial class App
             else if (targetPage == PageNames.SelectRequestType || targetPage == PageNames.SetProfile)
             {
                 //Workaround for RequestTypes like PersonalCertRenew, PersonalCertChange, etc. Because we cant go back with them
+                // SetProfile comes here too: the profile page is the dialog that SelectReqType opens.
                 navigationManager.SetUc(PageNames.SelectRequestType);
 
                 // FirstOrDefault yields null when no MasterReqTypes entry matches both the target
