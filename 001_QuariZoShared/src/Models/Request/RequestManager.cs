@@ -325,13 +325,15 @@ namespace QuariZo.Shared.Models.Request
         switch (ReqInfo.RequestType)
         {
           //Qualified server req
-          case RequestTypes.S_SSL_DV:
-          case RequestTypes.S_SSL_SV:
+          case RequestTypes.Q_ES_CZ:
+          case RequestTypes.Q_ES_SK:
             (certItems, validationErrors) = ProfileValidatorHelper.MakeQualifiedServer(ReqInfo, applicantInfo, orgInfo, addressInfo);
             break;
 
           //SSL
           case RequestTypes.SSL:
+          case RequestTypes.S_SSL_DV:
+          case RequestTypes.S_SSL_SV:
             (certItems, validationErrors) = ProfileValidatorHelper.MakeSsl(ReqInfo, applicantInfo, orgInfo, addressInfo);
             break;
 

@@ -27,6 +27,9 @@ namespace QuariZo.Shared.Models.UserData
         public MandateInfoModel MandateInfo { get; set; } = new();
 
         [JsonProperty]
+        public MandateSpecificationsModel MandateSpecifications { get; set; } = new();
+
+        [JsonProperty]
         public SslDomainNamesModel SslDomainNames { get; set; } = new();
 
         [JsonProperty]

@@ -100,16 +100,16 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
 
         /// <summary>
         /// Returns true at once when saved; otherwise builds the not-saved text plus an exit or
-        /// new-request question and returns the user's answer.
+        /// new-request question (saveFiles true: the exit one) and returns the user's answer.
         /// </summary>
-        protected async Task<bool> CheckReqSaved(bool exitApp)
+        protected async Task<bool> CheckReqSaved(bool saveFiles)
         {
             if (ReqSaved)
             {
                 return true;
             }
             StringBuilder sb = new(_locProv.GetVal("SaveRequestVMBase_ReqNotSaved"));
-            if (exitApp)
+            if (saveFiles)
             {
                 sb.Append(_locProv.GetVal("SaveRequestVMBase_ExitAppQuestion"));
             }

@@ -997,8 +997,8 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
         {
             _log.LogInformation("BuildKeySettings({})", reqModel?.RequestType);
 
-            // The SAN is rebuilt from scratch on every call. Earlier entries in reqModel.San are
-            // replaced, not merged.
+            // The SAN is rebuilt on every call. Of the earlier entries only the DNS names set by
+            // the server data page are kept.
             reqModel.CertChallengePwd = CertChallengePwd;
             reqModel.SendCertInZip = SendCertInZip;
 
@@ -1010,6 +1010,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
 
             var sanBuilder = new SubjectAlternativeNameBuilder()
                 .SetCritical(false);
+            reqModel.San?.GeneralNames?.Where(x => x.Type == OpenSslGeneralNameType.DnsName).ToList().ForEach(x => sanBuilder.AddGeneralName(x));
             if (!string.IsNullOrWhiteSpace(_configManager.Config?.UserDataSettings?.ApplicantInfo?.Email?.Value))
             {
                 sanBuilder.AddGeneralName(new GeneralNameModel(OpenSslGeneralNameType.EmailId,

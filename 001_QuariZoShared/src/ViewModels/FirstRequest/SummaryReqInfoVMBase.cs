@@ -7,10 +7,13 @@ using QuariZo.Shared.Models.KeyInfoModels;
 using QuariZo.Shared.Models.Language;
 using QuariZo.Shared.Models.Navigation;
 using QuariZo.Shared.Models.Request;
+using QuariZo.Shared.Services.CAConnection;
 using QuariZo.Shared.Services.Crypto;
 using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
 using QuariZo.Shared.Utils;
+using QuariZo.Shared.ViewModels.FirstRequest.SummaryReqInfo;
+using ICA.CertificateProfiles.Definitions.X509Names;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -23,7 +26,7 @@ using System.Windows.Input;
 
 namespace QuariZo.Shared.ViewModels.FirstRequest
 {
-    public abstract class SummaryReqInfoVMBase : ObservableObject
+    public abstract class SummaryReqInfoVMBase : ObservableObject, IDisposable
     {
         private readonly ILogger<SummaryReqInfoVMBase> _log;
 
@@ -36,6 +39,9 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
         protected readonly ICertificateProvider _certProvider;
         protected readonly ISnackBarService _snackService;
         protected readonly ICA.NET.ICAPKI2.Icapki2Executor _icapki;
+        protected readonly ICAClient _caClient;
+        protected readonly IEmailVerifyFacade _emailVerifyFacade;
+        private System.Threading.Timer _emailCheckTimer;
 
         private XmlLocalizedString _reqTypeTitle;
         private string _pageTitle;
@@ -45,7 +51,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
         private bool _btnGoNextIsEnabled;
 
 
-        public SummaryReqInfoVMBase(ILogger<SummaryReqInfoVMBase> log, IMsgDialog msgService, ILocProv locProv, RequestManager reqManager, INavigationManager navManager, ICertificateRequestGenerator reqGenerator, NCConfigManager configManager, ICertificateProvider certProvider, ISnackBarService snackService, Icapki2Executor icapki)
+        public SummaryReqInfoVMBase(ILogger<SummaryReqInfoVMBase> log, IMsgDialog msgService, ILocProv locProv, RequestManager reqManager, INavigationManager navManager, ICertificateRequestGenerator reqGenerator, NCConfigManager configManager, ICertificateProvider certProvider, ISnackBarService snackService, Icapki2Executor icapki, ICAClient caClient, IEmailVerifyFacade emailVerifyFacade)
         {
             _log = log;
             _msgService = msgService;
@@ -57,6 +63,8 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
             _certProvider = certProvider;
             _snackService = snackService;
             _icapki = icapki;
+            _caClient = caClient;
+            _emailVerifyFacade = emailVerifyFacade;
 
             _locProv.LangChanged += OnLangChanged;
 
@@ -204,6 +212,15 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
 
         public ICommand CommandCreateRequest { get; set; }
 
+        /// <summary>
+        /// The request's e-mail addresses (SAN) with their verification state at the CA.
+        /// </summary>
+        public ObservableCollection<EmailToVerifyViewModel> EmailsToVerify { get; } = new();
+
+        public ICommand CommandCreateEmailVerifyRequest { get; set; }
+
+        public ICommand CommandRemoveEmail { get; set; }
+
         #endregion
 
         #region Methods
@@ -313,6 +330,97 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
         {
             await _icapki.ResetAsync();
             ICAPKI2.Instance.SetCodePage(_configManager.Config.Icapki2?.CodePage);
+        }
+
+        /// <summary>
+        /// Lists the request's e-mails with their state at the CA when the page is shown. An
+        /// unverified one gets a verification request at once when the config says so, and the
+        /// states are asked again every VerifyEmailCheckPeriodInSeconds until the page goes.
+        /// </summary>
+        public async Task OnPageLoadedAsync()
+        {
+            try
+            {
+                var commonName = _reqManager.ReqInfo.ReqItems?.FirstOrDefault(x => x.OID == OidType.OID_CN)?.Data ?? "";
+                var emails = _reqManager.ReqInfo.San?.GeneralNames?.Where(x => x.Type == OpenSslGeneralNameType.Email).Select(x => x.Data).Distinct().ToList() ?? new();
+                foreach (var email in emails.Where(e => !EmailsToVerify.Any(x => x.Email == e)))
+                {
+                    var item = new EmailToVerifyViewModel(email, false, commonName, _emailVerifyFacade);
+                    await item.CheckIsVerifiedAsync();
+                    item.ResentEmailVerifyReqIsEnabled = !item.IsVerified;
+                    EmailsToVerify.Add(item);
+                    if (!item.IsVerified && _configManager.Config?.Otp4evSettings?.AutoGenerateEmailVerifyRequest == true)
+                        await CreateEmailVerifyRequestAsync(item);
+                }
+
+                var period = _configManager.Config?.Otp4evSettings?.VerifyEmailCheckPeriodInSeconds ?? 0;
+                if (period > 0 && _emailCheckTimer == null && EmailsToVerify.Any(x => !x.IsVerified))
+                    _emailCheckTimer = new System.Threading.Timer(async _ => await CheckEmailsVerifiedAsync(), null, TimeSpan.FromSeconds(period), TimeSpan.FromSeconds(period));
+            }
+            catch (Exception ex)
+            {
+                _log.LogError(ex, "OnPageLoadedAsync FAILED!!!");
+                _snackService.ShowDefaultSnack($"{_locProv.GetVal("SummaryReqInfoVMBase_EmailVerifyCheckFailed")} - {ex.Message}", 6000);
+            }
+        }
+
+        private async Task CheckEmailsVerifiedAsync()
+        {
+            try
+            {
+                foreach (var item in EmailsToVerify.Where(x => !x.IsVerified).ToList())
+                    await item.CheckIsVerifiedAsync();
+            }
+            catch (Exception ex)
+            {
+                _log.LogWarning(ex, "Periodic e-mail verification check FAILED");
+            }
+        }
+
+        /// <summary>
+        /// Asks the CA to send the verification code to the e-mail.
+        /// </summary>
+        public async Task CreateEmailVerifyRequestAsync(EmailToVerifyViewModel email)
+        {
+            try
+            {
+                _log.LogInformation("CreateEmailVerifyRequestAsync({})", email?.Email);
+                await email.CreateEmailVerifyRequestAsync();
+                _snackService.ShowDefaultSnack($"{_locProv.GetVal("SummaryReqInfoVMBase_EmailVerifyRequestSent")} {email.Email}", 6000);
+            }
+            catch (Exception ex)
+            {
+                _log.LogError(ex, "CreateEmailVerifyRequestAsync FAILED!!!");
+                await _msgService.ShowErrorAsync($"{_locProv.GetVal("SummaryReqInfoVMBase_EmailVerifyRequestFailed")} - {ex.Message}");
+            }
+        }
+
+        /// <summary>
+        /// Leaves the e-mail out of the request (the SAN of the request and of its twin) and off the
+        /// list.
+        /// </summary>
+        public Task RemoveEmailAsync(EmailToVerifyViewModel email)
+        {
+            _log.LogInformation("RemoveEmailAsync({})", email?.Email);
+            _reqManager.ReqInfo.San?.GeneralNames?.RemoveAll(x => x.Type == OpenSslGeneralNameType.Email && x.Data == email.Email);
+            _reqManager.SlaveReqInfo?.San?.GeneralNames?.RemoveAll(x => x.Type == OpenSslGeneralNameType.Email && x.Data == email.Email);
+            EmailsToVerify.Remove(email);
+            email.Dispose();
+            CreateSubjectInfoColl(_reqManager.ReqInfo);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Called when the page unloads: stops the checks and the language updates.
+        /// </summary>
+        public void Dispose()
+        {
+            _locProv.LangChanged -= OnLangChanged;
+            _emailCheckTimer?.Dispose();
+            _emailCheckTimer = null;
+            foreach (var item in EmailsToVerify)
+                item.Dispose();
+            GC.SuppressFinalize(this);
         }
 
 

@@ -32,6 +32,11 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
         public AddressInfoModel AddressInfo { get; set; }
         public CertificateInfoModel CertificateInfo { get; set; }
         public MandateInfoModel MandateInfo { get; set; }
+        public MandateSpecificationsModel MandateSpecifications { get; set; }
+        /// <summary>
+        /// False once every specialization field is shown, so the add button can go.
+        /// </summary>
+        public bool AddMandateSpecializationIsEnabled { get; set; } = true;
 
         public List<CbItemSource> ApplicantCountries { get; set; }
         public List<CbItemSource> OrgCountries { get; set; }
@@ -82,6 +87,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
             AddressInfo = _configManager.Config.UserDataSettings.AddressInfo;
             CertificateInfo = _configManager.Config.UserDataSettings.CertificateInfo;
             MandateInfo = _configManager.Config.UserDataSettings.MandateInfo;
+            MandateSpecifications = _configManager.Config.UserDataSettings.MandateSpecifications;
             #endregion
 
             #region Init combobox sources
@@ -192,6 +198,15 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
             // for the same change.
             FieldRulesUtils.ApplyCopyRules(_log, _configManager.Config?.FieldRules?.CopyRules, this, propPath);
             FieldRulesUtils.ApplyJoinAndCopyRules(_log, _configManager.Config?.FieldRules?.JoinAndCopyRules, this, propPath);
+        }
+
+        /// <summary>
+        /// Shows the next hidden mandate specialization field.
+        /// </summary>
+        public void AddMandateSpecialization()
+        {
+            AddMandateSpecializationIsEnabled = !(MandateSpecifications?.MakeNextSpecializationVisible() ?? true);
+            OnPropertyChanged(nameof(AddMandateSpecializationIsEnabled));
         }
 
         /// <summary>
