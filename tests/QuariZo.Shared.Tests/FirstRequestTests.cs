@@ -81,9 +81,11 @@ public class FirstRequestTests : IAsyncLifetime
         vm.ApplicantInfo.CommonName.Value = "www.example.com";
         vm.SslDomainNames.DnsName1.Value = "www.example.com";
         vm.SslDomainNames.DnsName2.Value = "example.com";
+        vm.ApplicantInfo.Email.Value = "admin@example.com";
+        w.Verified("admin@example.com", "www.example.com");
         await Run(vm.CommandGoNext);
-        File.WriteAllText("/tmp/j6.txt", string.Join("|", w.Dialog.Errors.Concat(w.Snack.Messages)));
         Assert.Equal(PageNames.SetKeyInfo, w.Nav.Pages.Last());
+        Assert.Empty(w.Dialog.Infos);
 
         var csr = await w.KeysAndRequestAsync("Microsoft Software Key Storage Provider", "RSA");
 
@@ -101,7 +103,9 @@ public class FirstRequestTests : IAsyncLifetime
         vm.EnableValidation();
         vm.ApplicantInfo.CommonName.Value = "Kocour";
         vm.ApplicantInfo.Email.Value = "kocour@example.com";
+        w.Verified("kocour@example.com", "Kocour");
         await Run(vm.CommandGoNext);
+        Assert.Empty(w.Dialog.Infos);
 
         Assert.Equal(PageNames.SetKeyInfo, w.Nav.Pages.Last());
         Assert.Contains(w.Req.ReqInfo.ReqItems, x => x.OID == "2.5.4.65" && x.Data == "Kocour");
@@ -263,6 +267,9 @@ public sealed class Wizard : IAsyncDisposable
         var vm = new ReqTypeVM(this) { Profile = profile };
         await ((AsyncCommandBase)vm.CommandSelectReqType).ExecuteAsync(vm.AvailableReqTypes.First(x => x.MasterReqTypeStr == type));
     }
+
+    public void Verified(string email, string cn) => CaState.Otp[CaServer.OtpKey.Of(email, cn)] =
+        new(email, cn, CaServer.OtpStatus.Checked, "", "cs", "Email", DateTimeOffset.Now, DateTimeOffset.Now);
 
     public PersonalVM Personal()
     {

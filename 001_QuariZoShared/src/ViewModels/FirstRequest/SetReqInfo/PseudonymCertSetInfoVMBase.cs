@@ -175,7 +175,7 @@ public class PseudonymCertSetInfoVMBase : ObservableObject
                 _log.LogInformation("Email is filled, checking if it is verified...");
                 await _msgService.ShowWaitDialogAsync(_locProv.GetVal("PersonalCertSetInfoVMBase_GoNext_EmailVerify"));
 
-                string commonName = _reqManager.ReqInfo.ReqItems?.FirstOrDefault(x => x.OID == "2.5.4.3")?.Data;
+                string commonName = masterReqItems?.FirstOrDefault(x => x.OID == "2.5.4.3")?.Data;
                 bool emailVerified =  await _caClient.IsEmailVerifiedAsync(ApplicantInfo.Email.Value, commonName??"");
   
                 _msgService.HideWaitDialog();

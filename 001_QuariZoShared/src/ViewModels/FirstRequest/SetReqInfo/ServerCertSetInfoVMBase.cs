@@ -275,7 +275,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
                 {
                     _log.LogInformation("Email is filled, checking if it is verified...");
                     await _msgService.ShowWaitDialogAsync(_locProv.GetVal("PersonalCertSetInfoVMBase_GoNext_EmailVerify"));
-                    var commonName = _reqManager.ReqInfo.ReqItems?.FirstOrDefault(x => x.OID == "2.5.4.3")?.Data;
+                    var commonName = reqItems?.FirstOrDefault(x => x.OID == "2.5.4.3")?.Data;
                     var isEmailVerified = await _caClient.IsEmailVerifiedAsync(ApplicantInfo.Email.Value, commonName ?? "");
                     _msgService.HideWaitDialog();
 
