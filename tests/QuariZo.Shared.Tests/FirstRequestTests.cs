@@ -194,17 +194,27 @@ public class FirstRequestTests : IAsyncLifetime
     }
 
     [Theory]
-    [InlineData(false, true)]
-    [InlineData(true, false)]
-    public async Task J12_J13_UnsavedRequestAsksAndStaysWhenDeclined(bool exit, bool saved)
+    [InlineData(false, "SaveRequestVMBase_CreateAnotherReqQuestion")]
+    [InlineData(true, "SaveRequestVMBase_ExitAppQuestion")]
+    public async Task J12_J13_UnsavedRequestAsksAndStaysWhenDeclined(bool exit, string question)
     {
         await w.PersonalDataAsync();
         var save = new SaveVM(w);
         w.Dialog.Answer = false;
-        var asked = await save.AskAsync(exit);
-        Assert.False(asked);
-        Assert.NotEqual(PageNames.SelectRequestType, w.Nav.Pages.Last());
-        Assert.Equal(saved ? "SaveRequestVMBase_CreateAnotherReqQuestion" : "SaveRequestVMBase_ExitAppQuestion", save.LastQuestionKey);
+
+        Assert.False(await save.AskAsync(exit));
+        await Run(save.CommandCreateNextRequest);
+        Assert.Equal(PageNames.SetKeyInfo, w.Nav.Pages.Last());
+        Assert.Equal(question, save.QuestionKeys.First());
+    }
+
+    [Fact]
+    public async Task J4_NoProfileChosen_StaysOnHomePage()
+    {
+        await w.SelectAsync("S-PE", ProfileTypes.None);
+
+        Assert.Empty(w.Nav.Pages);
+        Assert.Contains(w.Loc.GetVal("SelectProfileVMBase_NoProfileSelected"), w.Snack.Messages);
     }
 
     [Fact]
@@ -418,7 +428,7 @@ public class SummaryVM : SummaryReqInfoVMBase
 public class SaveVM : SaveRequestVMBase
 {
     public string? ChosenPath { get; set; }
-    public string? LastQuestionKey => _loc.Asked.LastOrDefault();
+    public List<string> QuestionKeys => _loc.Asked;
     readonly AskingLoc _loc;
 
     public SaveVM(Wizard w) : this(w, new AskingLoc(w.Loc)) { }
@@ -445,7 +455,7 @@ public class SaveVM : SaveRequestVMBase
         ReqFileSavePath = savePath;
     }
 
-    protected override async Task ExitAppAsync() => await CheckReqSaved(saveFiles: true);
+    protected override async Task ExitAppAsync() => await CheckReqSaved(saveFiles: false);
 
     /// <summary>Records the question keys the page asks for.</summary>
     class AskingLoc(TestLocProv inner) : QuariZo.Shared.Services.Localization.ILocProv
