@@ -121,6 +121,7 @@ namespace QuariZo.Shared.Models.UserData
             OrganizationInfo?.UpdateLanguage(lang);
             CertificateInfo?.UpdateLanguage(lang);
             MandateInfo?.UpdateLanguage(lang);
+            MandateSpecifications?.UpdateLanguage(lang);
             SslDomainNames?.UpdateLanguage(lang);
             Psd2Info?.UpdateLanguage(lang);
         }
