@@ -130,8 +130,12 @@ public class FirstRequestTests : IAsyncLifetime
     public async Task J8_KeySettings_StoredForTheRequest()
     {
         await w.PersonalDataAsync();
-        var vm = new KeyVM(w) { SelectedStorageType = CardKsp };
+        var vm = new KeyVM(w) { SelectedStorageType = CardKsp, IsValidationEnabled = true, CertChallengePwd = "ab" };
         vm.SelectedKeyAlgorithm = "ECC";
+        await Run(vm.CommandGoNext);
+        Assert.Contains(w.Loc.GetVal("SetKeyInfoVMBase_ChallengePwdIsShort"), w.Dialog.Errors.Single());
+        Assert.Equal(PageNames.SetKeyInfo, w.Nav.Pages.Last());
+
         vm.CertChallengePwd = "abcd1234";
         await Run(vm.CommandGoNext);
 
@@ -418,6 +422,7 @@ public class KeyVM : SetKeyInfoVMBase
     {
         CommandGoNext = new GenericCommandAsync(GoNext);
         CommandShowHideExpertMode = new GenericCommand(ShowHideExpertMode);
+        PropertyChanged += (_, e) => _ = this[e.PropertyName!]; // what the view's error binding reads
     }
 }
 
