@@ -27,6 +27,9 @@ namespace QuariZo.Shared.Models.UserData
         public MandateInfoModel MandateInfo { get; set; } = new();
 
         [JsonProperty]
+        public MandateSpecificationsModel MandateSpecifications { get; set; } = new();
+
+        [JsonProperty]
         public SslDomainNamesModel SslDomainNames { get; set; } = new();
 
         [JsonProperty]
@@ -118,6 +121,7 @@ namespace QuariZo.Shared.Models.UserData
             OrganizationInfo?.UpdateLanguage(lang);
             CertificateInfo?.UpdateLanguage(lang);
             MandateInfo?.UpdateLanguage(lang);
+            MandateSpecifications?.UpdateLanguage(lang);
             SslDomainNames?.UpdateLanguage(lang);
             Psd2Info?.UpdateLanguage(lang);
         }
