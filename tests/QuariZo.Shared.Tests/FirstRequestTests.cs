@@ -53,20 +53,6 @@ public class FirstRequestTests : IAsyncLifetime
         Assert.True(data.ApplicantInfo.Country.IsRequired);
     }
 
-    [Theory]
-    [InlineData("certtype=QD", true, RequestTypes.Q_TW_CZ)]
-    [InlineData("certtype=QD", false, RequestTypes.S_TW)]
-    [InlineData("certtype=SC", false, null)]
-    [InlineData("certtype=XX", true, null)]
-    public void J1b_CertTypeArgument_PresetsTheRequestType(string arg, bool master, RequestTypes? expected)
-    {
-        var type = RequestTypes.None;
-        var found = new Utils.ArgumentToConfigParser().TryGetRequestTypeFromArgs(["QuariZo.exe", arg], ref type, master);
-
-        Assert.Equal(expected != null, found);
-        Assert.Equal(expected ?? RequestTypes.None, type);
-    }
-
     [Fact]
     public async Task J5_PersonalData_BuildsSubjectAndRefusesMissingRequiredField()
     {

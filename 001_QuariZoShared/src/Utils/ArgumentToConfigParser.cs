@@ -15,7 +15,7 @@ namespace QuariZo.Shared.Utils
     /// only when an argument needs them. Unknown keys are ignored, and for a repeated key the last
     /// value wins.
     /// </summary>
-    public class ArgumentToConfigParser
+    public static class ArgumentToConfigParser
     {
         //=====================
         // Enums
@@ -725,24 +725,6 @@ namespace QuariZo.Shared.Utils
                 config.UserDataSettings.AddressInfo.ZipCode.IsRequired = isRequired;
             }
         }
-        /// <summary>
-        /// The request type a "certtype=" argument asks for, read as ParseArgumentsToNcConfig reads
-        /// it: master true gives the main type, false the slave one (only "QD" has one). False, with
-        /// reqType untouched, when no argument gives that type.
-        /// </summary>
-        public bool TryGetRequestTypeFromArgs(string[] args, ref RequestTypes reqType, bool master)
-        {
-            var config = new NCConfigModel();
-            foreach (var pair in (args ?? Array.Empty<string>()).Select(x => x.Split('=')).Where(x => x.Length >= 2 && x[0] == "certtype" && !string.IsNullOrWhiteSpace(x[1])))
-            {
-                TryParseReqType(config, pair[1]);
-            }
-            var found = master ? config.StartupSettings?.TargetReqType : config.StartupSettings?.TargetSlaveReqType;
-            if (found == null) return false;
-            reqType = found.Value;
-            return true;
-        }
-
         private static void TryParseReqType(NCConfigModel config, string reqType)
         {
             if (config.StartupSettings == null) config.StartupSettings = new StartupSettingsModel();
