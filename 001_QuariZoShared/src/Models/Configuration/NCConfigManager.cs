@@ -389,10 +389,11 @@ namespace QuariZo.Shared.Models.Configuration
             currentUdModel.OrganizationInfo.LoadConfig(loadedConfig?.UserDataSettings?.OrganizationInfo);
             currentUdModel.CertificateInfo.LoadConfig(loadedConfig?.UserDataSettings?.CertificateInfo);
 
-            // These three sections may be absent in the model and are then skipped.
+            // These sections may be absent in the model and are then skipped.
             currentUdModel.MandateInfo?.LoadConfig(loadedConfig?.UserDataSettings?.MandateInfo);
             currentUdModel.SslDomainNames?.LoadConfig(loadedConfig?.UserDataSettings?.SslDomainNames);
             currentUdModel.Psd2Info?.LoadConfig(loadedConfig?.UserDataSettings?.Psd2Info);
+            currentUdModel.MandateSpecifications?.LoadConfig(loadedConfig?.UserDataSettings?.MandateSpecifications);
 
             if (loadedConfig?.KeyInfoSettings != null)
                 Config.KeyInfoSettings.LoadConfig(loadedConfig.KeyInfoSettings);

@@ -88,7 +88,7 @@ namespace QuariZo.ViewModels.FirstRequest
             try
             {
                 // Shutdown is skipped when the unsaved-request check says not to leave.
-                if(!await CheckReqSaved(saveFiles: false))
+                if(!await CheckReqSaved(saveFiles: true))
                     return;
 
                 Application.Current.Shutdown(0);
