@@ -236,6 +236,17 @@ public class FirstRequestTests : IAsyncLifetime
         Assert.Empty(Directory.GetFiles(w.Reader, "*.key"));
     }
 
+    [Fact]
+    public async Task J9_NoCardInserted_ShowsTheNoCardErrorAndLeavesNoRequest()
+    {
+        await w.PersonalDataAsync();
+        File.Delete(Path.Combine(w.Reader, "card.json"));
+        await w.KeysAndSummaryAsync(CardKsp, "RSA");
+
+        Assert.Null(w.Req.ReqInfo.RequestXml);
+        Assert.Contains(w.Dialog.Infos, x => x.Contains(w.Loc.GetVal("SummaryReqInfoVMBase_NoSmartCardFound")));
+    }
+
     static Task Run(ICommand command) => ((AsyncCommandBase)command).ExecuteAsync(null);
 }
 
