@@ -4,13 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Common.Resources.Converters.Culture;
-using ICA.NET.MVVM.Extensions;
-using ICA.NET.MVVM.Views;
 using QuariZo.Resources;
-using QuariZo.Resources.Managers;
 using QuariZo.ViewModels.FirstRequest.SetReqInfo;
-using QuariZo.Views.Shared.Dialogs;
 
 namespace QuariZo.Views.FirstRequest.SetReqInfo;
 

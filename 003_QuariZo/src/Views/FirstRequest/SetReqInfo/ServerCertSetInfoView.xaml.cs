@@ -1,5 +1,4 @@
 using QuariZo.ViewModels.FirstRequest.SetReqInfo;
-using QuariZo.Views.Base;
 using System;
 using System.Collections.Generic;
 using System.Windows;
