@@ -139,29 +139,12 @@ namespace QuariZo.Shared.Services.CAConnection
 		{
 			try
 			{
-				string request = XMLUtil.SerializeXmlToString(new DORTELORRequest<IsEmailCheckedRequestBody>()
+				string request = Otp4evRequest("is_checked", new IsEmailCheckedRequestBody()
 				{
-					Request = new Request<IsEmailCheckedRequestBody>()
+					Email = email,
+					Subject = new IsEmailCheckedSubject()
 					{
-						Header = new Header()
-						{
-							Type = new Type()
-							{
-								Text = "otp4ev",
-								Version = "1"
-							},
-							SubType = "is_checked"
-						},
-						Product_name = "Certification Authority",
-						Product_version = "9.23.0",
-						Body = new IsEmailCheckedRequestBody()
-						{
-							Email = email,
-							Subject = new IsEmailCheckedSubject()
-							{
-								CommonName = requestCommonName
-							}
-						}
+						CommonName = requestCommonName
 					}
 				});
 
@@ -195,29 +178,12 @@ namespace QuariZo.Shared.Services.CAConnection
 
 		public async Task CreateEmailVerifyRequestAsync(string email, string requestCommonName)
 		{
-			string request = XMLUtil.SerializeXmlToString(new DORTELORRequest<EmailCheckCreateReq>()
+			string request = Otp4evRequest("create", new EmailCheckCreateReq()
 			{
-				Request = new Request<EmailCheckCreateReq>()
-				{
-					Header = new Header()
-					{
-						Type = new Type()
-						{
-							Text = "otp4ev",
-							Version = "1"
-						},
-						SubType = "create"
-					},
-					Product_name = "Certification Authority",
-					Product_version = "9.23.0",
-					Body = new EmailCheckCreateReq()
-					{
-						Subject = new EmailCheckCreateSubject() { CommonName = requestCommonName },
-						Language = _configManager.Config.Language ?? AppLanguage.cs,
-						OtpOutput = OtpOutputType.Email,
-						Email = email
-					}
-				}
+				Subject = new EmailCheckCreateSubject() { CommonName = requestCommonName },
+				Language = _configManager.Config.Language ?? AppLanguage.cs,
+				OtpOutput = OtpOutputType.Email,
+				Email = email
 			});
 
 			var requestUrl = _configManager.Config.Otp4evSettings.UrlCreate.GetValueForEnvironment(_configManager.Config.Environment);
@@ -228,6 +194,28 @@ namespace QuariZo.Shared.Services.CAConnection
 				throw new CAAnswerException(status: response.Answer.Body.Status, message: response.Answer.Body.Error.Message);
 			}
 		}
+
+		/// <summary>
+		/// The otp4ev request envelope around the body, serialized.
+		/// </summary>
+		private static string Otp4evRequest<T>(string subType, T body) => XMLUtil.SerializeXmlToString(new DORTELORRequest<T>()
+		{
+			Request = new Request<T>()
+			{
+				Header = new Header()
+				{
+					Type = new Type()
+					{
+						Text = "otp4ev",
+						Version = "1"
+					},
+					SubType = subType
+				},
+				Product_name = "Certification Authority",
+				Product_version = "9.23.0",
+				Body = body
+			}
+		});
 		#endregion
 
 		#endregion
