@@ -258,7 +258,7 @@ public sealed class Wizard : IAsyncDisposable
     public TestLocProv Loc { get; } = new();
     public TestNavigation Nav { get; } = new();
     public TestDialog Dialog { get; } = new();
-    public Snacks Snack { get; } = new();
+    public TestDevices Snack { get; } = new();
     public RequestManager Req { get; private set; } = null!;
     public Icapki2Executor Pki { get; } = new(ICAPKI2.Initialize(NullLogger.Instance, IntPtr.Zero, GuiOptions.NONE, InitOptions.NONE));
     public CAClient Ca { get; private set; } = null!;
@@ -341,19 +341,6 @@ public sealed class Wizard : IAsyncDisposable
     }
 }
 
-public class Snacks : ISnackBarService
-{
-    public List<string> Messages { get; } = new();
-    public void ShowDefaultSnack(string message, double duration = ISnackBarService.DefaultDuration) => Messages.Add(message);
-    public void ShowSnackCustomBtn(string message, string btnText, Action btnAction, double duration = ISnackBarService.DefaultDuration) => Messages.Add(message);
-}
-
-class NoWindows : IWindowService
-{
-    public void SetForegroundWindow(System.Diagnostics.Process proccess) { }
-    public Task SetCredentialDialogToForeground(CancellationToken token) => Task.CompletedTask;
-}
-
 // The thin view models of 003, with the commands they set and the dialogs replaced by a choice.
 public class ReqTypeVM : SelectReqTypeVMBase
 {
@@ -428,7 +415,7 @@ public class SummaryVM : SummaryReqInfoVMBase
     public bool Exited { get; private set; }
 
     public SummaryVM(Wizard w) : base(TestApp.Log<SummaryReqInfoVMBase>(), w.Dialog, w.Loc, w.Req, w.Nav,
-        new CertificateRequestGenerator(TestApp.Log<CertificateRequestGenerator>(), w.Pki, new NoWindows()), w.Config,
+        new CertificateRequestGenerator(TestApp.Log<CertificateRequestGenerator>(), w.Pki, new TestDevices()), w.Config,
         new Icapki2CertificateProvider(TestApp.Log<Icapki2CertificateProvider>(), w.Pki, w.Config), w.Snack, w.Pki, w.Ca,
         new EmailVerifyFacade(TestApp.Log<EmailVerifyFacade>(), w.Config, w.Req, w.Ca))
     {

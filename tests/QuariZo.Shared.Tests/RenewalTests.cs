@@ -110,7 +110,7 @@ public class RenewalTests
             await Run(create.RemoveEmailCommand);
         });
 
-        Assert.Single(rig.Snacks);
+        Assert.Single(rig.Devices.Messages);
         var csr = CertificateRequest.LoadSigningRequest(Convert.FromBase64String(finish.MasterRequest), HashAlgorithmName.SHA256,
             CertificateRequestLoadOptions.UnsafeLoadCertificateExtensions);
         Assert.DoesNotContain(csr.CertificateExtensions, e => e.Oid!.Value == "2.5.29.17");
@@ -134,7 +134,7 @@ public sealed class RenewalRig : IAsyncDisposable
     public string Dir { get; } = Directory.CreateTempSubdirectory("qz-renewal-").FullName;
     public NCConfigManager Config { get; } = TestApp.LoadConfig();
     public TestDialog Dialog { get; } = new();
-    public List<string> Snacks { get; } = new();
+    public TestDevices Devices { get; } = new();
     public RigNavigation Nav { get; }
     public Action? CardInserted { get; set; }
     private readonly ServiceProvider _services;
@@ -159,9 +159,9 @@ public sealed class RenewalRig : IAsyncDisposable
         s.AddSingleton(_ => ICAPKI2.Initialize(TestApp.Log<ICAPKI2>(), IntPtr.Zero, GuiOptions.NONE, InitOptions.NONE));
         s.AddSingleton<Icapki2Executor>().AddSingleton<IDataSigner, Icapki2Signer>().AddScoped<ICertificateProvider, Icapki2CertificateProvider>();
         s.AddSingleton<ICertificateRequestGenerator, CertificateRequestGenerator>().AddScoped<CertificateRenewHelper>();
-        s.AddTransient<ICAClient, CAClient>().AddSingleton<IWindowService, NoDevices>().AddSingleton<IReaderManager, NoDevices>();
+        s.AddTransient<ICAClient, CAClient>().AddSingleton<IWindowService>(Devices).AddSingleton<IReaderManager>(Devices);
         s.AddTransient<IEmailVerifyFacade>(sp => new EmailVerifyFacade(TestApp.Log<EmailVerifyFacade>(), Config, null!, sp.GetRequiredService<ICAClient>()));
-        s.AddSingleton<ISnackBarService>(sp => new NoDevices(Snacks));
+        s.AddSingleton<ISnackBarService>(Devices);
         s.AddTransient<SelectCertificateVM>().AddScoped<CreateRequestVM>().AddScoped<FinishRenewalVM>().AddScoped<SendExistingRequestVM>();
         _services = s.BuildServiceProvider();
         Nav = (RigNavigation)_services.GetRequiredService<INavigationManager>();
@@ -307,17 +307,6 @@ public sealed class RigNavigation(IServiceProvider root) : INavigationManager
         _ => null!,
     };
     public void OnNavigatingBackwards() => NavigatingBackwards?.Invoke();
-}
-
-/// <summary>No windows, no reader PIN cache; snacks recorded.</summary>
-public sealed class NoDevices(List<string>? snacks = null) : IWindowService, IReaderManager, ISnackBarService
-{
-    public NoDevices() : this(null) { }
-    public void SetForegroundWindow(System.Diagnostics.Process proccess) { }
-    public Task SetCredentialDialogToForeground(CancellationToken token) => Task.CompletedTask;
-    public void EnableReaderPinCache(string readerName) { }
-    public void ShowDefaultSnack(string message, double duration = ISnackBarService.DefaultDuration) => snacks!.Add(message);
-    public void ShowSnackCustomBtn(string message, string btnText, Action btnAction, double duration = ISnackBarService.DefaultDuration) => snacks!.Add(message);
 }
 
 // The 003 view models of the renewal pages, with the same commands; the WPF dialogs are replaced.

@@ -5,6 +5,8 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using QuariZo.Shared.Models.Configuration;
 using QuariZo.Shared.Models.Navigation;
+using QuariZo.Shared.Services;
+using QuariZo.Shared.Services.Crypto;
 using QuariZo.Shared.Services.Localization;
 using QuariZo.Shared.Services.Messages;
 using Strings = QuariZo.ResxProvider.Strings.Resources;
@@ -104,4 +106,15 @@ public class TestDialog : IMsgDialog
         var card = CardChoice(cards);
         return Task.FromResult((card == null, card!));
     }
+}
+
+/// <summary>No windows to raise, no reader PIN cache; the snack messages are recorded.</summary>
+public class TestDevices : IWindowService, IReaderManager, ISnackBarService
+{
+    public List<string> Messages { get; } = new();
+    public void SetForegroundWindow(System.Diagnostics.Process proccess) { }
+    public Task SetCredentialDialogToForeground(CancellationToken token) => Task.CompletedTask;
+    public void EnableReaderPinCache(string readerName) { }
+    public void ShowDefaultSnack(string message, double duration = ISnackBarService.DefaultDuration) => Messages.Add(message);
+    public void ShowSnackCustomBtn(string message, string btnText, Action btnAction, double duration = ISnackBarService.DefaultDuration) => Messages.Add(message);
 }
