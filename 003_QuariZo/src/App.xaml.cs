@@ -278,7 +278,7 @@ public partial class App
         // Without StartupSettings, request type arguments are ignored and the welcome page opens.
         if (configManager.Config?.StartupSettings == null)
         {
-            navigationManager?.SetUc(PageNames.SelectRequestType);
+            navigationManager?.SetUc(PageNames.SelectRequestType, false);
         }
         else
         {
@@ -322,13 +322,13 @@ public partial class App
                     throw new NotSupportedException($"On selected MasterReqType({requestSettingsFacade.ReqInfo.RequestType}) and Profile({requestSettingsFacade.ReqInfo.ProfileType}) cant select page for set req info");
                 }
 
-                navigationManager.SetUc(nextPage);
+                navigationManager.SetUc(nextPage, false);
             }
             else if (targetPage == PageNames.SelectRequestType || targetPage == PageNames.SetProfile)
             {
                 //Workaround for RequestTypes like PersonalCertRenew, PersonalCertChange, etc. Because we cant go back with them
                 // SetProfile comes here too: the profile page is the dialog that SelectReqType opens.
-                navigationManager.SetUc(PageNames.SelectRequestType);
+                navigationManager.SetUc(PageNames.SelectRequestType, false);
 
                 // FirstOrDefault yields null when no MasterReqTypes entry matches both the target
                 // master and slave types; that null is passed on to SelectReqType. The welcome
@@ -338,7 +338,7 @@ public partial class App
                                                                                                             x.SlaveReqType                == configManager.Config.StartupSettings.TargetSlaveReqType);
                 selectReqTypeVM?.SelectReqType(targetReqTypeModel);
             }
-            else navigationManager.SetUc(targetPage);
+            else navigationManager.SetUc(targetPage, false);
         }
     }
 
@@ -461,7 +461,7 @@ public partial class App
     private void ConfigureViewModels(IServiceCollection services)
     {
         services.AddScoped<MainWinVM>();
-        services.AddScoped<SelectReqTypeVM>();
+        services.AddTransient<SelectReqTypeVM>();
         services.AddTransient<SelectProfileVM>();
         services.AddTransient<PersonalCertSetInfoVM>();
         services.AddTransient<ServerCertSetInfoVM>();

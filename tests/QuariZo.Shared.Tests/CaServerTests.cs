@@ -64,6 +64,7 @@ public class CaServerTests
         else
         {
             Assert.Contains(Assert.Single(requests.Keys).ToString(), Assert.Single(rig.Dialog.Infos));
+            Assert.Equal((PageNames.SelectRequestType, false), (rig.Nav.Pages[^1], rig.Nav.CanGoBack)); // not back to the sent request
         }
     }
 

@@ -194,6 +194,7 @@ public class FirstRequestTests : IAsyncLifetime
         w.Dialog.Answer = false;
         await Run(save.CommandCreateNextRequest);
         Assert.Equal(PageNames.SelectRequestType, w.Nav.Pages.Last());
+        Assert.False(w.Nav.CanGoBack); // no way back to the save page and its emptied request
         Assert.Equal(RequestTypes.None, w.Req.ReqInfo.RequestType);
     }
 

@@ -285,15 +285,16 @@ public sealed class RigNavigation(IServiceProvider root) : INavigationManager
 {
     public List<PageNames> Pages { get; } = new();
     private readonly Dictionary<PageNames, object> _shown = new();
-    public bool CanGoBack => false;
+    public bool CanGoBack { get; private set; }
     public event NavigatingDelegate NavigatingBackwards;
 
     public T Open<T>(PageNames page) => (T)(_shown[page] = GetViewModel(root, page));
     public T Vm<T>(PageNames page) => _shown.TryGetValue(page, out var vm) ? (T)vm : default!;
-    public void SetUc(PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false) => SetUc(root, newPage);
+    public void SetUc(PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false) => SetUc(root, newPage, addCurrentUcToHistory, clearHistory);
     public void SetUc(IServiceProvider serviceProvider, PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false)
     {
         Pages.Add(newPage);
+        CanGoBack = TestNavigation.History(CanGoBack, addCurrentUcToHistory, clearHistory);
         _shown[newPage] = GetViewModel(serviceProvider, newPage);
     }
     public void GoBack() => Pages.Add(PageNames.None);

@@ -59,9 +59,17 @@ public class TestLocProv : ILocProv
 public class TestNavigation : INavigationManager
 {
     public List<PageNames> Pages { get; } = new();
-    public bool CanGoBack => Pages.Count > 1;
-    public void SetUc(PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false) => Pages.Add(newPage);
-    public void SetUc(IServiceProvider serviceProvider, PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false) => Pages.Add(newPage);
+    public bool CanGoBack { get; private set; }
+    public void SetUc(PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false) => SetUc(null!, newPage, addCurrentUcToHistory, clearHistory);
+    public void SetUc(IServiceProvider serviceProvider, PageNames newPage, bool addCurrentUcToHistory = true, bool clearHistory = false)
+    {
+        Pages.Add(newPage);
+        CanGoBack = History(CanGoBack, addCurrentUcToHistory, clearHistory);
+    }
+
+    /// <summary>Back after a page change, as NavigationManager keeps its history: the shown page
+    /// (none at start) is added unless told not to, and clearing empties it.</summary>
+    public static bool History(bool canGoBack, bool addCurrentUcToHistory, bool clearHistory) => !clearHistory && (canGoBack || addCurrentUcToHistory);
     public void GoBack() => Pages.RemoveAt(Pages.Count - 1);
     public object GetViewModel(PageNames pageName) => null!;
     public object GetViewModel(IServiceProvider serviceProvider, PageNames pageName) => null!;

@@ -65,10 +65,7 @@ public class NavigationManager : INavigationManager
 
         // get type of UserControl and corresponding ViewModel
         var newUcType = GetPageType(newPage);
-        // The view model is resolved before the same-page check, so it is created even when
-        // navigation is then skipped.
-        var newUcViewModel = GetViewModel(serviceProvider, newPage);
-        // An unmapped page yields a null type here; the view model lookup above also returns null
+        // An unmapped page yields a null type here; the view model lookup below also returns null
         // for such a page, so this is the only guard.
         ArgumentNullException.ThrowIfNull(newUcType, nameof(newPage));
 
@@ -97,6 +94,9 @@ public class NavigationManager : INavigationManager
             _locProv.ClearLangChangedEvent();
             _userControlHistory.Clear();
         }
+
+        // Resolved after the clear, so the new page's view model keeps its language subscription.
+        var newUcViewModel = GetViewModel(serviceProvider, newPage);
 
         _log.LogInformation("Navigating to new Page ({newPage} - {pageName})", newPage, newUcType.Name);
         // CanGoBack is read after the history update, so the back button reflects the new state.

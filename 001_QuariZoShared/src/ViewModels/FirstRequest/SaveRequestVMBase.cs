@@ -69,7 +69,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                 // Reset only runs once the request is saved or the user has agreed to continue
                 // without saving.
                 _reqManager.Reset();
-                _navManager.SetUc(PageNames.SelectRequestType);
+                _navManager.SetUc(PageNames.SelectRequestType, false, true);
             }
             catch (Exception ex)
             {

@@ -161,14 +161,14 @@ namespace QuariZo.Shared.ViewModels.Renewal
                     _logger.LogInformation("Request sent, CA request number: {}", answer.Answer.Body.OK.ReqID.ID);
                     await _dialog.ShowInfoAsync(string.Format(_locProv.GetVal("FinishRenewalVMBase_FinishRenewalAsync_RequestReceived"), answer.Answer.Body.OK.ReqID.ID));
                     _logger.LogInformation($"{nameof(SendRequestAsync)}() - OK");
-                    _navigation.SetUc(PageNames.SelectRequestType);
+                    _navigation.SetUc(PageNames.SelectRequestType, false, true);
                 }
                 else if (answer?.Answer?.Body?.OK != null)
                 {
                     _logger.LogInformation("Request sent, but CA did not return any ReqId");
                     await _dialog.ShowInfoAsync(_locProv.GetVal("SendExistingRequestVMBase_SendRequestAsync_ŽádostOObnovuBylaÚspěšněOdeslánaKeZpracováníNaCA"));
                     _logger.LogInformation($"{nameof(SendRequestAsync)}() - OK");
-                    _navigation.SetUc(PageNames.SelectRequestType);
+                    _navigation.SetUc(PageNames.SelectRequestType, false, true);
                 }
                 else if (answer?.Answer?.Body?.Error != null)
                 {
