@@ -224,6 +224,13 @@ public partial class App
         }
         /***********************************************************************/
 
+        // Set before MainWinView is resolved: its view model builds the update service, which picks its URL for this environment.
+        if (arguments.Environment != null)
+        {
+            _log.LogInformation("Setting environment to {0}", arguments.Environment);
+            configManager.Config.Environment = arguments.Environment;
+        }
+
         MainWinView mainWin = AppHost.Services.GetRequiredService<MainWinView>();
 
         // e.Args excludes the executable path, unlike Environment.GetCommandLineArgs. Saved window
@@ -240,11 +247,6 @@ public partial class App
         }
 
         /********************* SECOND load environment specific config **************************/
-        if (arguments.Environment != null)
-        {
-            _log.LogInformation("Setting environment to {0}", arguments.Environment);
-            configManager.Config.Environment = arguments.Environment;
-        }
         mainWin.Show();
 
 
@@ -421,7 +423,7 @@ public partial class App
             // The URL is picked for the current environment, falling back to Prod when no
             // environment is set.
             string? upgradeUrl = config?.Config?.UpgradeSettings?.UpgradeURL?.GetUrlForEnvironment(config?.Config?.Environment ?? AppEnvironment.Prod);
-            // This singleton is built the first time it is resolved, at the update check in
+            // This singleton is built the first time it is resolved, by MainWinVM in
             // BasicStartupAsync. That happens after the base config and environment are set but
             // before any specific config loads, so its URL and flags come from the base config
             // only.

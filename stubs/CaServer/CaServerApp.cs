@@ -1,13 +1,15 @@
-// Stands in for the CA's servers (renewal endpoint "renreq3" QICA/SICA and e-mail OTP check "otp4ev"): hosting and routes.
+// Stands in for the CA's servers (renewal endpoint "renreq3" QICA/SICA and e-mail OTP check "otp4ev") and the update
+// server: hosting and routes.
 //
 // Endpoints (all CA answers are HTTP 200 with XML, since the client reads the body only on 200):
 //   POST /renewal/qica, /renewal/sica        renewal (also under /renreq3/qica, /renreq3/sica)
 //   POST /otp4ev/is_checked, /otp4ev/create  e-mail OTP check
+//   GET  /upgrade/version                    update description: the file given by --upgrade-file (404 without one)
 // Test-only side channels (JSON, not used by the client):
 //   GET  /requests, /requests/{id}           recorded renewal requests
 //   GET  /otp4ev/state?email=&cn=            state and OTP of an (e-mail, CN) pair
 //   POST /otp4ev/confirm?email=&cn=&otp=     confirm an OTP: pending -> checked
-// Start: dotnet run --project stubs/CaServer -- --urls http://127.0.0.1:5199 [--otp-auto-confirm true]
+// Start: dotnet run --project stubs/CaServer -- --urls http://127.0.0.1:5199 [--otp-auto-confirm true] [--upgrade-file <file>]
 // In-process: await using var app = await CaServerApp.StartAsync(); var uri = CaServerApp.GetBaseAddress(app);
 using System.Text;
 using Microsoft.Extensions.Configuration.Memory;
@@ -22,7 +24,7 @@ public static class CaServerApp
 
     /// <summary>
     /// Builds the server without starting it. Recognised arguments besides the usual host ones
-    /// (--urls, --Logging:LogLevel:Default=...): --otp-auto-confirm true|false.
+    /// (--urls, --Logging:LogLevel:Default=...): --otp-auto-confirm true|false, --upgrade-file &lt;file&gt;.
     /// </summary>
     public static WebApplication Build(string[] args)
     {
@@ -91,6 +93,11 @@ public static class CaServerApp
                 false => Results.BadRequest(new { error = "wrong OTP" }),
                 null => Results.NotFound(),
             });
+
+        // The newest version on the first line, optionally the installer location on the second; read on each
+        // request, so the file can be changed while the server runs.
+        app.MapGet("/upgrade/version", () => app.Configuration["upgrade-file"] is { Length: > 0 } file && File.Exists(file)
+            ? Results.Text(File.ReadAllText(file)) : Results.NotFound());
     }
 
     private static async Task<IResult> Renew(HttpRequest req, CaServerState state, string caType)

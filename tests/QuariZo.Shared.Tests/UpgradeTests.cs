@@ -1,23 +1,30 @@
 using System.Reflection;
-using ICAUpgradeNet;
+using QuariZo.Services;
+using QuariZo.Stubs.CaServer;
 
 namespace QuariZo.Shared.Tests;
 
-// J19: the app's UpgradeService is an UpgradeManager over the configured URL (UpgradeSettings.UpgradeURL).
+// J19: the app's UpgradeService (003's file, compiled here as a link), built as App builds it from the shipped
+// configuration, checks the update description that the replacement server serves at the configured route.
 public class UpgradeTests
 {
     [Theory]
     [InlineData("99.0.0.0", true)]
-    [InlineData(null, false)]
-    public async Task CheckUpdate_ReportsOnlyANewerVersion(string? published, bool expected)
+    [InlineData("0.0.0.1", false)]
+    public async Task J19_CheckUpdate_OffersOnlyANewerVersion(string published, bool expected)
     {
-        var app = Assembly.GetExecutingAssembly();
         var description = Path.Combine(Path.GetTempPath(), $"qz-version-{Guid.NewGuid():N}.txt");
-        File.WriteAllText(description, published ?? app.GetName().Version!.ToString());
-        var upgrade = new UpgradeManager(app, description, null!, "QuariZo");
+        File.WriteAllText(description, published);
+        await using var server = await CaServerApp.StartAsync(extraArgs: ["--upgrade-file", description]);
+        var config = TestApp.LoadConfig().Config;
+        var settings = config.UpgradeSettings;
+        var route = new Uri(settings.UpgradeURL.GetUrlForEnvironment(config.Environment!.Value)).AbsolutePath;
+        var upgrade = new UpgradeService(settings.IsEnabled, new TestLocProv(), TestApp.Log<UpgradeService>(), new TestDialog(),
+            Assembly.GetExecutingAssembly(), new Uri(CaServerApp.GetBaseAddress(server), route).ToString(), settings.DistributionID, null!);
+        bool raised = false;
+        upgrade.UpgradeAvailable += () => raised = true;
 
-        await upgrade.CheckUpdate();
-
-        Assert.Equal(expected, upgrade.IsUpgradeAvailable);
+        Assert.Equal(expected, await upgrade.CheckUpdateAsync());
+        Assert.Equal(expected, raised);
     }
 }
