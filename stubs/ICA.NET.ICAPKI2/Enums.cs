@@ -71,13 +71,14 @@ public enum KeyUsage
 
 public enum Padding { Pkcs1 = 0, Pss = 1 }
 
-/// <summary>GeneralName choice, numbered as OpenSSL's GEN_* (the certificate XML carries these numbers).</summary>
+/// <summary>GeneralName choice, numbered as OpenSSL's GEN_* (the certificate XML carries these numbers). Each value's
+/// first name is the one ToString gives (the string keys OpenSslGeneralNameType_* use it); the others are aliases.</summary>
 public enum OpenSslGeneralNameType
 {
-    OtherName = 0,
-    Email = 1, EmailId = Email, Mail = Email, Rfc822Name = Email,
-    DnsName = 2,
-    DirectoryName = 4,
+    OTHERNAME = 0, OtherName = OTHERNAME,
+    EMAIL = 1, Email = EMAIL, EmailId = EMAIL, Mail = EMAIL, Rfc822Name = EMAIL,
+    DNS = 2, DnsName = DNS,
+    DIRNAME = 4, DirectoryName = DIRNAME,
 }
 
 /// <summary>ASN.1 string type, numbered as OpenSSL's V_ASN1_* (= the universal tag number).</summary>

@@ -167,6 +167,8 @@ public class FirstRequestTests : IAsyncLifetime
     {
         await w.PersonalDataAsync();
         var summary = await w.KeysAndSummaryAsync(CardKsp, "RSA", create: false);
+        // the summary's subject-alternative-name row has its label in the resources
+        Assert.Contains(summary.SubjectInfoColl, x => x.Item1.StartsWith("OpenSslGeneralNameType_") && x.Item2 == "jan@example.com" && w.Loc.GetVal(x.Item1) != x.Item1);
         await summary.OnPageLoadedAsync();
         var email = Assert.Single(summary.EmailsToVerify);
         Assert.False(email.IsVerified);

@@ -390,7 +390,7 @@ namespace QuariZo.Shared.Utils
                     config.KeyInfoSettings.UpnValue = value;
                     return;
                 case "expert":
-                    // Only "1" selects expert mode; any other value selects basic.
+                    // Only "1" selects expert mode; any other value selects classic.
                     config.KeyInfoSettings.SetKeyInfoMode = value == "1" ? SetKeyInfoModes.Expert : SetKeyInfoModes.Classic;
                     return;
 

@@ -73,6 +73,9 @@ namespace QuariZo.Services.Messages
             {
                 HeaderText = headerText,
                 SubHeaderText = subHeaderText,
+                ReaderColumnHeader = _locProv.GetVal("SelectCardDialog_ReaderName"),
+                CardNameColumnHeader = _locProv.GetVal("SelectCardDialog_CardName"),
+                CardNumberColumnHeader = _locProv.GetVal("SelectCardDialog_CardNumber"),
                 SelectButtonText = selectButtonText,
                 CancelButtonText = cancelButtonText
             };

@@ -26,6 +26,8 @@ public class SelectReqTypeVM : SelectReqTypeVMBase
         : base(baseLog, locProv, services, navManager, snackBarService, configManager, reqManager, msgService)
     {
         _log = log;
+        // The environment badge binds ConfigManager.Config.Environment, which has no change notification of its own.
+        configManager.Config.EnvironmentChanged += (s, e) => OnPropertyChanged(nameof(ConfigManager));
         InitCommands();
     }
 
