@@ -27,6 +27,10 @@ namespace QuariZo.Shared.Models.Configuration.Restrictions
         /// </summary>
         public static bool operator ==(CertificationPolicy cp1, CertificationPolicy cp2)
         {
+            if (ReferenceEquals(cp1, cp2))
+                return true;
+            if (cp1 is null || cp2 is null)
+                return false;
             var v1 = cp1.Value.Split('.').AsSpan();
             var v2 = cp2.Value.Split('.').AsSpan();
             if (v1.Length != v2.Length)
