@@ -318,7 +318,7 @@ namespace QuariZo.Shared.Models.Request
       {
         _log.LogInformation("MakeAndValidateServerCertificate()");
         // This initial collection is returned only if the switch falls to default; the default
-        // case adds no errors, so unsupported types pass as valid with no names.
+        // case adds an error, so unsupported types are reported as invalid.
         X509NameCollection certItems = new X509NameCollection();
 
         _log.LogInformation("Validatin reqtype={} with profile={}...", ReqInfo.RequestType, ReqInfo.ProfileType);
@@ -350,7 +350,9 @@ namespace QuariZo.Shared.Models.Request
             break;
 
           default:
+            _log.LogWarning("MasterReqType {} not supported", ReqInfo.RequestType);
             validationErrors = new ValidationErrorCollection();
+            validationErrors.Add(new ValidationError("Typ žádosti a profil", "ProfileVal_GenericErr", "Nepodporovaná kombinace profilu a typu žádosti"));
             break;
         }
         isValid = validationErrors?.Count <= 0;
