@@ -67,7 +67,7 @@ public class OrganizationInfoModel : FieldGroupBaseModel
             {
                 if (!string.IsNullOrWhiteSpace(OrgIdValue?.Value))
                 {
-                    organizationhash = $"{OrgIdType.Value}{OrgCountry.Value}-{OrgIdValue}";
+                    organizationhash = $"{OrgIdType.Value}{OrgCountry.Value}-{OrgIdValue.Value}";
                 }
             }
         }
