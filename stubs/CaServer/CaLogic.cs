@@ -65,7 +65,7 @@ public sealed record RenewalRecord(long ReqId, string CaType, DateTimeOffset Rec
 [JsonConverter(typeof(JsonStringEnumConverter<OtpStatus>))]
 public enum OtpStatus
 {
-    /// <summary>Created, OTP not yet confirmed: answered as not_checked (the client counts it as verified).</summary>
+    /// <summary>Created, OTP not yet confirmed: answered as not_checked.</summary>
     Pending,
     /// <summary>Confirmed (or auto-confirmed): answered as checked.</summary>
     Checked,

@@ -69,14 +69,17 @@ public class CaServerTests
     }
 
     [Fact]
-    public async Task J5_EmailCheck_VerifiedOnlyAfterVerifyRequest()
+    public async Task J5_EmailCheck_VerifiedOnlyAfterOtpConfirmed()
     {
         await using var rig = new RenewalRig();
-        await rig.StartCaAsync();
+        var server = await rig.StartCaAsync();
         var client = rig.CaClient;
 
         Assert.False(await client.IsEmailVerifiedAsync(RenewalRig.Email, "Jan Novak"));
         await client.CreateEmailVerifyRequestAsync(RenewalRig.Email, "Jan Novak");
+        Assert.False(await client.IsEmailVerifiedAsync(RenewalRig.Email, "Jan Novak")); // not_checked: the code is not confirmed yet
+        var state = server.Services.GetRequiredService<CaServerState>();
+        Assert.True(Otp4ev.Confirm(state, RenewalRig.Email, "Jan Novak", state.Otp[OtpKey.Of(RenewalRig.Email, "Jan Novak")].Otp));
         Assert.True(await client.IsEmailVerifiedAsync(RenewalRig.Email, "Jan Novak"));
     }
 }

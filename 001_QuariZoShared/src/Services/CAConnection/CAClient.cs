@@ -155,7 +155,7 @@ namespace QuariZo.Shared.Services.CAConnection
 				{
 					return response.Answer.Body.OK.Status switch
 					{
-						EmailCheckStatus.NotChecked => true,
+						EmailCheckStatus.NotChecked => false,
 						EmailCheckStatus.Checked => true,
 						_ => false
 					};
