@@ -16,17 +16,17 @@ namespace QuariZo.Shared.Services.Crypto
 
 
         /// <summary>
-        /// The byte overloads decode the data as UTF-8 text before signing, so bytes that are not
-        /// valid UTF-8 are replaced during decoding and will not be signed as given.
+        /// The byte overloads pass the data to the builder as Base64, so the bytes are signed
+        /// as given.
         /// </summary>
         public string SignData(byte[] data, X509Certificate2 certificate, string providerName)
         {
-            return SignData(Encoding.UTF8.GetString(data), certificate.ToPem(), providerName);
+            return SignData(Convert.ToBase64String(data), certificate.ToPem(), providerName, null, true);
         }
 
         public string SignData(byte[] data, string signingCertificatePem, string providerName)
         {
-            return SignData(Encoding.UTF8.GetString(data), signingCertificatePem, providerName);
+            return SignData(Convert.ToBase64String(data), signingCertificatePem, providerName, null, true);
         }
 
         public string SignData(string data, string signingCertificatePem, string providerName)
@@ -40,11 +40,16 @@ namespace QuariZo.Shared.Services.Crypto
         /// </summary>
         public string SignData(string data, string signingCertificatePem, string providerName, string? readerName)
         {
+            return SignData(data, signingCertificatePem, providerName, readerName, false);
+        }
+
+        private string SignData(string data, string signingCertificatePem, string providerName, string? readerName, bool dataInBase64)
+        {
             var createSignData = new CreateSignDataBuilder()
                 .SetData(data)
                 .SetSigninCertificatePem(signingCertificatePem)
                 .SetProviderName(providerName)
-                .SetDataInBase64(false)
+                .SetDataInBase64(dataInBase64)
                 .SetReaderName(readerName)
                 .Build();
             string result = _icapki.CreateSign(createSignData);
