@@ -16,12 +16,12 @@ namespace QuariZo.Shared.Services.Crypto
 
 		public string SignData(byte[] data, X509Certificate2 certificate, string providerName)
 		{
-			return SignData(Encoding.UTF8.GetString(data), certificate.ToPem(), providerName);
+			return SignDataCore(Convert.ToBase64String(data), true, certificate.ToPem(), providerName, null);
 		}
 
 		public string SignData(byte[] data, string signingCertificatePem, string providerName)
 		{
-			return SignData(Encoding.UTF8.GetString(data), signingCertificatePem, providerName);
+			return SignDataCore(Convert.ToBase64String(data), true, signingCertificatePem, providerName, null);
 		}
 
 		public string SignData(string data, string signingCertificatePem, string providerName)
@@ -31,11 +31,16 @@ namespace QuariZo.Shared.Services.Crypto
 
 		public string SignData(string data, string signingCertificatePem, string providerName, string? readerName)
 		{
+			return SignDataCore(data, false, signingCertificatePem, providerName, readerName);
+		}
+
+		private string SignDataCore(string data, bool dataInBase64, string signingCertificatePem, string providerName, string? readerName)
+		{
 			var c = new ICA.NET.ICAPKI2.Builders.Create.CreateSignDataBuilder()
 					.SetData(data)
 					.SetSigninCertificatePem(signingCertificatePem)
 					.SetProviderName(providerName)
-					.SetDataInBase64(false)
+					.SetDataInBase64(dataInBase64)
 					.SetReaderName(readerName)
 					.Build();
 
