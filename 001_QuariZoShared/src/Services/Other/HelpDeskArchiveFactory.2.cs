@@ -42,9 +42,12 @@ public sealed class HelpDeskArchiveFactory
     {
         _logger.LogInformation(nameof(Create) + $"(string? {nameof(logFilePath)} = null)");
         _logger.LogInformation(nameof(logFilePath) + ": {}", logFilePath);
-        // A fixed temp folder is reused between runs. Leftover files from an aborted run make
-        // File.Copy throw on name clashes.
-        var temp = Directory.CreateDirectory(Path.GetTempPath() + "\\" + "quarizo");
+        // A fixed temp folder is reused between runs. Leftover files from an aborted run are
+        // removed first so File.Copy does not meet name clashes.
+        var tempPath = Path.GetTempPath() + "\\" + "quarizo";
+        if (Directory.Exists(tempPath))
+            Directory.Delete(tempPath, recursive: true);
+        var temp = Directory.CreateDirectory(tempPath);
         _logger.LogInformation("Dumping configManager to JSON");
         DumpConfigManager(temp.FullName);
         _logger.LogInformation("Copying config files");
@@ -93,6 +96,7 @@ public sealed class HelpDeskArchiveFactory
     private static string CreateZip(DirectoryInfo tempDir)
     {
         var zip = Path.Combine(Path.GetTempPath(), tempDir.Name + ".zip");
+        File.Delete(zip);
         // The last argument false means the entries sit at the zip root, not under a folder named
         // after the directory.
         ZipFile.CreateFromDirectory(tempDir.FullName, zip, CompressionLevel.SmallestSize, false);
