@@ -16,10 +16,10 @@ namespace QuariZo.Shared.Utils {
                 }
 
                 // The incoming path is dot-separated, while rule paths use '/', so it is
-                // normalized before matching. Matching is a substring test, so a rule whose
+                // normalized before matching. Matching is on whole path segments, so a rule whose
                 // SourceField is "A/B" also fires for "X/A/B/C".
                 var correctedPropPath = propPath?.Replace(".", "/");
-                var rulesToApply = copyRules.Where(x => correctedPropPath?.Contains(x.SourceField) == true)?.ToList();
+                var rulesToApply = copyRules.Where(x => correctedPropPath != null && ("/" + correctedPropPath + "/").Contains("/" + x.SourceField + "/"))?.ToList();
 
                 if (rulesToApply?.Count > 0) {
                     log.LogInformation("ApplyCopyRules({PropPath})...", propPath);
@@ -74,9 +74,8 @@ namespace QuariZo.Shared.Utils {
                         foreach (var joinRule in rule.JoinRules) {
                             var sourceProp = GetPropValueByPath(sourceVM, joinRule.SourceField);
                             // Sources that are not strings give null here and are treated as
-                            // empty. An unresolved path gives null, and the GetType call then
-                            // throws into the catch.
-                            var val = sourceProp.GetType()?.GetProperty("Value")?.GetValue(sourceProp) as string;
+                            // empty. An unresolved path gives null and is treated as empty too.
+                            var val = sourceProp?.GetType()?.GetProperty("Value")?.GetValue(sourceProp) as string;
                             if (!string.IsNullOrWhiteSpace(val)) {
                                 if (sb.Length > 0) {
                                     //ak viac hodnot
