@@ -142,9 +142,8 @@ namespace QuariZo.Shared.Utils
                 orgUnits,
                 titles);
 
-            // OrgNameSelect is read without a null-conditional before .Value, so a mandateInfo
-            // whose OrgNameSelect is null throws here rather than falling back to the input field.
-            string mandantOrgName = (!string.IsNullOrWhiteSpace(mandateInfo?.OrgNameSelect.Value) ? mandateInfo?.OrgNameSelect?.Value : mandateInfo?.OrgNameInput?.Value);
+            // A null or blank OrgNameSelect falls back to the input field.
+            string mandantOrgName = (!string.IsNullOrWhiteSpace(mandateInfo?.OrgNameSelect?.Value) ? mandateInfo?.OrgNameSelect?.Value : mandateInfo?.OrgNameInput?.Value);
             // The mandator identifier always uses country "SK", whatever country was entered for
             // the organisation.
             string mandantIdentifier = MakeDocInfoString(mandateInfo?.OrgIdType?.Value, "SK", mandateInfo?.OrgId?.Value);
