@@ -192,6 +192,7 @@ public class FirstRequestTests : IAsyncLifetime
         var save = new SaveVM(w) { ChosenPath = file };
         await Run(save.CommandSaveReqToFile);
         Assert.Equal(w.Req.ReqInfo.RequestXml, File.ReadAllText(file).Insert(0, "\uFEFF"));
+        Assert.Contains("<Type version=\"8\">CertificateRequest</Type>", w.Req.ReqInfo.RequestXml);
 
         w.Dialog.Answer = false;
         await Run(save.CommandCreateNextRequest);

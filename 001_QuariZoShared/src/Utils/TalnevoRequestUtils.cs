@@ -35,7 +35,7 @@ namespace QuariZo.Shared.Utils {
                         Client = ClientName,
                         Type = new Services.CAConnection.Requests.TalnevoRequest.Type() {
                             Text = HEADER_TYPE_VALUE,
-                            Version = PRODUCT_VERSION
+                            Version = HEADER_TYPE_VERSION
                         }
                     }
                 }
@@ -126,8 +126,8 @@ namespace QuariZo.Shared.Utils {
             }
 
             // Address fields are set only when street, city and ZIP code are all present. An
-            // addressInfo with a null Street throws here, because Street is accessed without '?'.
-            if (!string.IsNullOrWhiteSpace(addressInfo?.Street.Value)) {
+            // addressInfo with a null Street is skipped.
+            if (!string.IsNullOrWhiteSpace(addressInfo?.Street?.Value)) {
                 if (!string.IsNullOrWhiteSpace(addressInfo?.City?.Value)) {
                     if (!string.IsNullOrWhiteSpace(addressInfo?.ZipCode?.Value)) {
                         user.Location.City = addressInfo?.City?.Value;
