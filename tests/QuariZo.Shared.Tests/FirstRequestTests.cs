@@ -123,6 +123,7 @@ public class FirstRequestTests : IAsyncLifetime
         Assert.Equal(PageNames.SetKeyInfo, w.Nav.Pages.Last());
 
         vm.CertChallengePwd = "abcd1234";
+        vm.SendCertInZip = false;
         await Run(vm.CommandGoNext);
 
         Assert.Equal(PageNames.SummaryReqInfo, w.Nav.Pages.Last());
@@ -130,6 +131,7 @@ public class FirstRequestTests : IAsyncLifetime
         Assert.Equal((CardKsp, "1.3.132.0.34", KeyGenAlgorithm.Ecc), (key.ProviderName, key.EccCurveAlgorithmOid, key.KeyGenAlgorithm));
         Assert.Equal("abcd1234", w.Req.ReqInfo.CertChallengePwd);
         Assert.Equal("jan@example.com", w.Req.ReqInfo.San.GeneralNames.Single(x => x.Type == OpenSslGeneralNameType.Email).Data);
+        Assert.False(new KeyVM(w).SendCertInZip); // back on the page, the unticked option stays unticked
     }
 
     [Theory]

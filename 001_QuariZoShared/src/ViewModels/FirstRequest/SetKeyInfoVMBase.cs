@@ -607,9 +607,8 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
             }
             else
             {
-                // First() throws when no storage type is available. The "?." only covers a null
-                // list.
-                SelectedStorageType = AvailableStorageTypes?.First()?.Item1?.Name;
+                // The result is null when no storage type is available or the list is null.
+                SelectedStorageType = AvailableStorageTypes?.FirstOrDefault()?.Item1?.Name;
             }
 
             SetShowHideExpertItemsTitle();
@@ -1103,9 +1102,9 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                     CertChallengePwd = _reqManager.ReqInfo?.CertChallengePwd;
                 }
 
-                if (_reqManager.ReqInfo?.SendCertInZip == true)
+                if (_reqManager.ReqInfo?.KeyDetails != null)
                 {
-                    SendCertInZip = true;
+                    SendCertInZip = _reqManager.ReqInfo.SendCertInZip == true;
                 }
 
                 if (_reqManager.ReqInfo?.KeyDetails != null)
@@ -1141,14 +1140,8 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                     // overwrites SelectedSigningAlg with its default.
                     SelectedSigningAlg = _reqManager.ReqInfo.KeyDetails.SignatureAlgorithm;
 
-                    if (_reqManager.ReqInfo.KeyDetails.KeyGenFlag.HasFlag(KeyGenFlag.AllowKeyExport))
-                    {
-                        WSPrivKeyAllowExport = true;
-                    }
-                    if (_reqManager.ReqInfo.KeyDetails.KeyGenFlag.HasFlag(KeyGenFlag.StrongKeyProtection))
-                    {
-                        WsPkAllowStrongProtection = true;
-                    }
+                    WSPrivKeyAllowExport = _reqManager.ReqInfo.KeyDetails.KeyGenFlag.HasFlag(KeyGenFlag.AllowKeyExport);
+                    WsPkAllowStrongProtection = _reqManager.ReqInfo.KeyDetails.KeyGenFlag.HasFlag(KeyGenFlag.StrongKeyProtection);
                 }
 
                 if (_reqManager.ReqInfo?.IcaPkiKU != null)
