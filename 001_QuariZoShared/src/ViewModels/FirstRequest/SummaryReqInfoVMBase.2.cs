@@ -359,7 +359,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                 subjectInfoColl.Add(new Tuple<string, string>("SummaryReqInfoVM_Mandant", ""));
                 foreach (var item in reqItems)
                 {
-                    if (item.Data.StartsWith(@"MANDANT"))
+                    if (item?.Data?.StartsWith(@"MANDANT") == true)
                     {
                         subjectInfoColl.Add(new Tuple<string, string>($@"_{item?.OID?.Replace(".", "_")}", item?.Data));
                     }
