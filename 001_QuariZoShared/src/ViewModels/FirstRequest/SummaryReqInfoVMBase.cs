@@ -480,7 +480,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest
                 infoColl.Add(new Tuple<string, string>("SummaryReqInfoVM_Mandant", ""));
                 foreach (var item in items)
                 {
-                    if(item.Data.StartsWith("MANDANT"))
+                    if(item?.Data?.StartsWith("MANDANT") == true)
                     {
                         infoColl.Add(new Tuple<string, string>($"_{item?.OID?.Replace(".", "_")}", item?.Data));
                     }
