@@ -289,10 +289,18 @@ public abstract class MainWinVMBase : ObservableObject
 
 				if (result)
 				{
-					// This call is not awaited, so any failure of the update is not caught by the
-					// catch below. The early return keeps the upgrade button hidden.
-					_upgradeService.PerformOnlineUpdateIfRequiredAsync();
-					return;
+					// A failed update is logged and reported, and the upgrade button is then shown
+					// so the user can try again. The early return keeps it hidden after success.
+					try
+					{
+						await _upgradeService.PerformOnlineUpdateIfRequiredAsync();
+						return;
+					}
+					catch (Exception ex)
+					{
+						_log.LogError(ex, "UpgradeService_UpgradeAvailable update FAILED!!!");
+						await _msgService.ShowErrorAsync($"Při aktualizování aplikace nastala chyba - {ex.Message}");
+					}
 				}
 
 				// When the prompt is declined, the upgrade button stays available so the user can
