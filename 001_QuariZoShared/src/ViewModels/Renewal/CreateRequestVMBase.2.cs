@@ -471,6 +471,12 @@ public abstract class CreateRequestVMBase : ObservableObject, IDataErrorInfo
                 var targetCardResult = await SelectCardAsync(availableCards);
                 if (targetCardResult.wasCancelled)
                     return;
+                if (targetCardResult.selectedCard == null)
+                {
+                    _logger.LogError("No smart card found for card provider {}", SelectedCsp);
+                    await _dialog.ShowInfoAsync(_locProv.GetVal("SummaryReqInfoVMBase_NoSmartCardFound"));
+                    return;
+                }
 
                 // Qualified and twin certificate types may not be placed on this card model, even
                 // if the restriction list allows it.
