@@ -317,7 +317,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
 
         private void UpdateCpsListAliases()
         {
-            if (CspList?.Count <= 0) { return; }
+            if (CspList == null || CspList.Count <= 0) { return; }
 
             foreach (var csp in CspList)
             {
@@ -768,6 +768,13 @@ namespace QuariZo.Shared.ViewModels.Renewal
 
                     var (canceled, selCard) = await SelectCardAsync(cards);
                     if (canceled) { return; }
+                    if (selCard == null)
+                    {
+                        _logger.LogError("No smart card found for card provider {}", SelectedCsp);
+                        await _dialog.ShowInfoAsync(_locProv.GetVal("SummaryReqInfoVMBase_NoSmartCardFound"));
+
+                        return;
+                    }
 
                     if (CheckCardIsAllowed(selCard) == CardNotAllowedReason.ReaderNotAllowed)
                     {
@@ -795,7 +802,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
                 // chosen target card has a different number. Only then is the user told to enter
                 // the new card's PIN.
                 var changingCards = SelectedCert.IsOnSmartCard && targetCard is not null &&
-                                    SelectedCert.SmarCardNumber != targetCard.CardNumber;
+                                    !(SelectedCert.SmarCardNumber?.EndsWith(targetCard.CardNumber) ?? false);
                 if (changingCards)
                 {
                     await _dialog.ShowInfoAsync(
@@ -981,6 +988,7 @@ namespace QuariZo.Shared.ViewModels.Renewal
                 var cardProp = CheckCardIsAllowed(newCard);
                 if (cardProp != CardNotAllowedReason.Allowed)
                 {
+                    _dialog.HideWaitDialog();
                     await ShowCardNotAllowedDialogAsync(cardProp);
 
                     return;
