@@ -336,24 +336,19 @@ namespace QuariZo.Shared.ViewModels.Renewal
                 // Pokud nenasel zadne certifikaty ve vybranem tabu, zkusit druhy tab
                 if (this.Certificates.Count == 0)
                 {
-                    // These setters flip the other tab off, which starts a further
-                    // LoadCertificatesAsync that this method does not await.
-                    if (this.QualifiedTabIsSelected)
-                    {
-                        this.CommercialTabIsSelected = true;
-                    }
-                    else
-                    {
-                        this.QualifiedTabIsSelected = true;
-                    }
+                    // The backing fields are switched directly, so no further load starts here.
+                    _qualifiedTabIsSelected = !_qualifiedTabIsSelected;
+                    _commercialTabIsSelected = !_qualifiedTabIsSelected;
+                    OnPropertyChanged(nameof(QualifiedTabIsSelected));
+                    OnPropertyChanged(nameof(CommercialTabIsSelected));
+                    // Provest filtraci pro druhy tab
+                    fltr(certs);
                     // Pokud v druhem tabu nic nenalezl, dat message box o nenalezeni
                     if (this.Certificates.Count == 0)
                     {
                         await _dialog.ShowInfoAsync(_locProv.GetVal("SelectCertificateVMBase_NoCertForRenewFound"));
                         return;
                     }
-                    // Pokud v druhem tabu neco nalezl, provest filtraci jako doteka
-                    fltr(certs);
                 }
 
                 // Sorted ascending by NotAfterDateTime, so the soonest-expiring certificate comes
