@@ -90,7 +90,7 @@ namespace QuariZo.Shared.ViewModels
 				}
 
 				// Update every language to properly display correct LangValue
-				((XmlLocalizedString)prop.GetValue(Hd)!).UpdateValue(_configManager.Config.Language.Value);
+				((XmlLocalizedString)prop.GetValue(Hd)!).UpdateValue(newLang);
 			}
 		}
 
