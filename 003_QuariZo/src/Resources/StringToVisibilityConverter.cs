@@ -16,8 +16,8 @@ namespace QuariZo.Resources
             //Check if parameter is valid input
             if (parameter is not string convertToValue || string.IsNullOrWhiteSpace(convertToValue)) { return DependencyProperty.UnsetValue; }
 
-            // Throws if value is null, because ToString is called on it without a check.
-            var valueAsStr = value.ToString()!;
+            // A null value is compared as an empty string.
+            var valueAsStr = value?.ToString() ?? string.Empty;
 
             if (convertToValue.StartsWith('!'))
             {
