@@ -1,4 +1,5 @@
 using QuariZo.Shared.Services.CAConnection.Requests.TalnevoRequest;
+using QuariZo.Shared.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -23,12 +24,12 @@ namespace QuariZo.Shared.Services.CAConnection
             _request.Request = new RootRequest()
             {
                 ProductName = "Certification Authority",
-                ProductVersion = "9.4",
+                ProductVersion = TalnevoRequestUtils.PRODUCT_VERSION,
                 Header = new Header()
                 {
                     Type = new Requests.TalnevoRequest.Type()
                     {
-                        Version = "8",
+                        Version = TalnevoRequestUtils.HEADER_TYPE_VERSION,
                         Text = "CertificateRequest"
                     }
                 },
