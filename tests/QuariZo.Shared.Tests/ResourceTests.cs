@@ -5,7 +5,7 @@ using QuariZo.Shared.Utils;
 
 namespace QuariZo.Shared.Tests;
 
-// Issue 4: the string lookup behind XmlLocalizedString.ResourceKey (J22) and 001's own lists.
+// The string lookup behind XmlLocalizedString.ResourceKey (J22) and 001's own lists.
 public class ResourceTests
 {
     [Fact]
