@@ -269,7 +269,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
             try
             {
                 _log.LogInformation("Personal - validating data against profile validator...");
-                bool isValidationFailed = false;
+                bool isValid = false;
                 ValidationErrorCollection errors = null;
                 X509NameCollection itemList = _reqManager.MakeAndValidatePersonalCertificate(
                     reqInfo: _reqManager.ReqInfo,
@@ -278,12 +278,12 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
                     organizationInfo: OrganizationInfo,
                     certificateInfo: CertificateInfo,
                     mandateInfo: MandateInfo,
-                    isValidationFailed: out isValidationFailed,
+                    isValid: out isValid,
                     validationErrors: out errors);
-                // The step goes on only when isValidationFailed is true and the error collection
+                // The step goes on only when isValid is true and the error collection
                 // is null or empty. Any other result prints the errors and leaves the step, so
                 // both out values must be considered together.
-                if (!isValidationFailed || errors?.Count > 0)
+                if (!isValid || errors?.Count > 0)
                 {
                     await PrintValidationErrorsAsync(errors);
                     return;
@@ -293,7 +293,7 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
                 _reqManager.ReqInfo.ReqItems = itemList;
                 if (_reqManager.GeneralReqInfo.IsTwinsRequst)
                 {
-                    bool isValidationFailed2 = false;
+                    bool isValid2 = false;
                     ValidationErrorCollection errors2 = new ValidationErrorCollection();
                     _log.LogInformation("Req is Twins - validating slave req part...");
                     var itemList2 = _reqManager.MakeAndValidatePersonalCertificate(
@@ -303,11 +303,11 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
                     organizationInfo: OrganizationInfo,
                     certificateInfo: CertificateInfo,
                     mandateInfo: MandateInfo,
-                    isValidationFailed: out isValidationFailed2,
+                    isValid: out isValid2,
                     validationErrors: out errors2);
                     // The slave part uses the same success test as the master part. Because of
                     // that, the master's ReqItems may already be assigned when this check returns.
-                    if (!isValidationFailed2 || errors2?.Count > 0)
+                    if (!isValid2 || errors2?.Count > 0)
                     {
                         await PrintValidationErrorsAsync(errors2);
                         return;
