@@ -78,6 +78,21 @@ public class RenewalTests
         RenewalRig.AssertNewKeyFor(old, json.GetProperty("master").GetProperty("pkcs10").GetString()!);
     }
 
+    [Fact]
+    public async Task J15_RestrictionOfAShortFirstPolicy_LimitsTheProviders()
+    {
+        const string ksp = "Microsoft Software Key Storage Provider";
+        await using var rig = new RenewalRig();
+        rig.Config.Config.CertificateRestrictions.Add(new() { CertificationPolicyAsString = ["0.4.0.194112.1.2"], AllowedProviders = [ksp] });
+        var old = rig.Issue("Jan Novak", "0.4.0.194112.1.2|" + RenewalRig.ProdPolicy, qualified: true, onCard: true);
+
+        await rig.RenewUpToFinishAsync(old, create =>
+        {
+            Assert.Equal([ksp], create.CspList.Select(x => x.Item1));
+            return Task.CompletedTask;
+        });
+    }
+
     // The rule carried over from CreateRequestVMBase.2.cs: no qualified key on an "ICA Starcos 3 eSign" card.
     [Theory]
     [InlineData(true, false)]
@@ -173,7 +188,7 @@ public sealed class RenewalRig : IAsyncDisposable
         File.WriteAllText(Path.Combine(CardDir, "card.json"), JsonSerializer.Serialize(new { CardName = name, CardNumber = number }));
     }
 
-    /// <summary>A certificate of the test CA (policy, QcCompliance statement for qualified ones), with its
+    /// <summary>A certificate of the test CA (policies split by '|', QcCompliance statement for qualified ones), with its
     /// key on the software card or in CurrentUser/My.</summary>
     public X509Certificate2 Issue(string cn, string policy, bool qualified, bool onCard)
     {
@@ -184,7 +199,7 @@ public sealed class RenewalRig : IAsyncDisposable
         var san = new SubjectAlternativeNameBuilder();
         san.AddEmailAddress(Email);
         req.CertificateExtensions.Add(san.Build());
-        req.CertificateExtensions.Add(new X509Extension("2.5.29.32", OidSequence(policy), false));
+        req.CertificateExtensions.Add(new X509Extension("2.5.29.32", OidSequence(policy.Split('|')), false));
         if (qualified)
         {
             req.CertificateExtensions.Add(new X509Extension("1.3.6.1.5.5.7.1.3", OidSequence("0.4.0.1862.1.1"), false));
@@ -206,13 +221,18 @@ public sealed class RenewalRig : IAsyncDisposable
         return withKey;
     }
 
-    private static byte[] OidSequence(string oid)
+    private static byte[] OidSequence(params string[] oids)
     {
         var w = new AsnWriter(AsnEncodingRules.DER);
         using (w.PushSequence())
-        using (w.PushSequence())
         {
-            w.WriteObjectIdentifier(oid);
+            foreach (var oid in oids)
+            {
+                using (w.PushSequence())
+                {
+                    w.WriteObjectIdentifier(oid);
+                }
+            }
         }
         return w.Encode();
     }

@@ -23,7 +23,7 @@ namespace QuariZo.Shared.Models.Configuration.Restrictions
         /// <summary>
         /// Equal when both OIDs have the same number of components, the first seven match and the
         /// tenth matches; the eighth and ninth are ignored. OIDs with fewer than ten components
-        /// throw.
+        /// must match in full.
         /// </summary>
         public static bool operator ==(CertificationPolicy cp1, CertificationPolicy cp2)
         {
@@ -35,6 +35,8 @@ namespace QuariZo.Shared.Models.Configuration.Restrictions
             var v2 = cp2.Value.Split('.').AsSpan();
             if (v1.Length != v2.Length)
                 return false;
+            if (v1.Length < 10)
+                return v1.SequenceEqual(v2);
             if(!v1.Slice(0, 7).SequenceEqual(v2.Slice(0,7)))
                 return false;
             if(v1[9] != v2[9])
