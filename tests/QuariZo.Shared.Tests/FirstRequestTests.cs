@@ -96,6 +96,18 @@ public class FirstRequestTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task J6_ServerConfigWithoutCountryOrOrgIdTypeField_PageOpens()
+    {
+        await w.SelectAsync("S-SSL-DV", ProfileTypes.SSL_DV);
+        var data = w.Config.Config.UserDataSettings;
+        (data.ApplicantInfo.Country, data.OrganizationInfo.OrgIdType) = (null, null);
+
+        var vm = new ServerVM(w);
+
+        Assert.Null(vm.ApplicantInfo.Country);
+    }
+
+    [Fact]
     public async Task J7_PseudonymData_BuildsPseudonymSubjectWithEmailSan()
     {
         await w.SelectAsync("S-PE", ProfileTypes.PSEUDONYM);

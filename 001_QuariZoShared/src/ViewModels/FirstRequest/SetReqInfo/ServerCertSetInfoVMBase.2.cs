@@ -357,19 +357,19 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
 
         private void InitCbSelections()
         {
-            // Empty selections default to the first list item. The null-forgiving operator assumes
-            // these fields exist in the stored settings.
-            if (string.IsNullOrWhiteSpace(ApplicantInfo.Country?.Value))
+            // Empty selections default to the first list item. Fields missing from the stored
+            // settings are skipped.
+            if (string.IsNullOrWhiteSpace(ApplicantInfo.Country?.Value) && ApplicantInfo.Country != null)
             {
                 ApplicantInfo.Country!.Value = Countries?.FirstOrDefault()?.ShortName;
             }
 
-            if (string.IsNullOrWhiteSpace(OrganizationInfo.OrgIdType?.Value))
+            if (string.IsNullOrWhiteSpace(OrganizationInfo.OrgIdType?.Value) && OrganizationInfo.OrgIdType != null)
             {
                 OrganizationInfo.OrgIdType!.Value = OrgIdTypes?.FirstOrDefault()?.ShortName;
             }
 
-            if (string.IsNullOrWhiteSpace(OrganizationInfo.OrgCountry?.Value))
+            if (string.IsNullOrWhiteSpace(OrganizationInfo.OrgCountry?.Value) && OrganizationInfo.OrgCountry != null)
             {
                 OrganizationInfo.OrgCountry!.Value = Countries?.FirstOrDefault()?.ShortName;
             }

@@ -401,12 +401,12 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
         /// </summary>
         private void InitCbSelections()
         {
-            if (string.IsNullOrWhiteSpace(ApplicantInfo.Country?.Value))
+            if (string.IsNullOrWhiteSpace(ApplicantInfo.Country?.Value) && ApplicantInfo.Country is not null)
             {
                 ApplicantInfo.Country.Value = Countries?.FirstOrDefault()?.ShortName;
             }
 
-            if (string.IsNullOrWhiteSpace(OrganizationInfo.OrgIdType?.Value))
+            if (string.IsNullOrWhiteSpace(OrganizationInfo.OrgIdType?.Value) && OrganizationInfo.OrgIdType is not null)
             {
                 OrganizationInfo.OrgIdType.Value = OrgIdTypes?.FirstOrDefault()?.ShortName;
             }
