@@ -257,9 +257,9 @@ namespace QuariZo.Shared.ViewModels.FirstRequest.SetReqInfo
                     return;
                 }
             }
-            // The title-after value is checked with the same routine as the title-before value.
+            // The title-after value is checked against the title-after list.
             // Answering no to the question stops the step.
-            if (!string.IsNullOrWhiteSpace(ApplicantInfo?.TitleAfter?.Value) && !TitlesUtils.CheckTitleBefore(ApplicantInfo.TitleAfter.Value))
+            if (!string.IsNullOrWhiteSpace(ApplicantInfo?.TitleAfter?.Value) && !TitlesUtils.CheckTitleAfter(ApplicantInfo.TitleAfter.Value))
             {
                 if (await _msgService.ShowQuestionAsync(_locProv.GetVal(nameof(LocMsgBox.PersonalCertSetInfoVMBase_TitleAfterNotRecognized))) == false)
                 {
