@@ -131,7 +131,7 @@ namespace QuariZo.Shared.Utils
 
         /// <summary>
         /// The list is built fresh on each call, in a fixed order: ECDSA-SHA384 first, then
-        /// ECDSA-SHA512 when both conditions below hold, and PSS always last.
+        /// ECDSA-SHA512 when both conditions below hold. PSS is RSA only, so it is not offered.
         /// </summary>
         public static List<Tuple<SignatureAlgorithmOid, string>> GetEccSigningAlgs(bool isWinstore, string eccCurveOid)
         {
@@ -142,8 +142,6 @@ namespace QuariZo.Shared.Utils
             //v karte neni mozne pouzit
             if (isWinstore && eccCurveOid == EccNistP521)
                 algs.Add(EcDsa512);
-
-            algs.Add(PSS);
 
             return algs;
         }
