@@ -2,7 +2,7 @@ using System.Text;
 using System.Net;
 using System.Net.Http.Headers;
 using QuariZo.Shared.Models.Configuration;
-using static QuariZo.Shared.Services.CAConnection.Answers.ICARenewalAnswer;
+using QuariZo.Shared.Services.CAConnection.Answers.ICARenewalAnswer;
 using Microsoft.Extensions.Logging;
 using QuariZo.Shared.Exceptions;
 using QuariZo.Shared.Utils;
